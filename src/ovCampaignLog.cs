@@ -1,0 +1,58 @@
+using System;
+
+/// <summary>
+/// Serializable campaign log entry. It has the same shape as ovCampaignDetail (int messageType,
+/// intervalId plus an interval string) but no campaignTypeId, so only the type name survives in a
+/// log.
+/// </summary>
+[Serializable]
+public class ovCampaignLog
+{
+    string _campaignBody = string.Empty;
+    int _recId = 0;
+    int _messageType = 0;
+    int _createdBy = 0;
+    int _contactSourceSurface = 0;
+    /// <summary>
+    /// intervalId and the interval string are set independently and may differ if only one is
+    /// updated.
+    /// </summary>
+    int _intervalId = 0;
+    DateTime _lastSent = DateTime.MinValue;
+    DateTime _nextSend = DateTime.MinValue;
+    DateTime _dateSaved = DateTime.MinValue;
+    DateTime _dateUpdated = DateTime.MinValue;
+    bool _isRecurring = false;
+    bool _isActive = false;
+    bool _isDraft = false;
+    string _campaignTitle = string.Empty;
+    string _campaignType = string.Empty;
+    string _contactNumberField = string.Empty;
+    string _contactNameField = string.Empty;
+    string _filterField = string.Empty;
+    string _filterValue = string.Empty;
+    string _interval = string.Empty;
+    string _createdByName = string.Empty;
+
+    public string campaignBody { get => _campaignBody; set => _campaignBody = value; }
+    public int recId { get => _recId; set => _recId = value; }
+    public int messageType { get => _messageType; set => _messageType = value; }
+    public int createdBy { get => _createdBy; set => _createdBy = value; }
+    public int contactSourceSurface { get => _contactSourceSurface; set => _contactSourceSurface = value; }
+    public int intervalId { get => _intervalId; set => _intervalId = value; }
+    public DateTime lastSent { get => _lastSent; set => _lastSent = value; }
+    public DateTime nextSend { get => _nextSend; set => _nextSend = value; }
+    public DateTime dateSaved { get => _dateSaved; set => _dateSaved = value; }
+    public DateTime dateUpdated { get => _dateUpdated; set => _dateUpdated = value; }
+    public bool isRecurring { get => _isRecurring; set => _isRecurring = value; }
+    public bool isActive { get => _isActive; set => _isActive = value; }
+    public bool isDraft { get => _isDraft; set => _isDraft = value; }
+    public string campaignTitle { get => _campaignTitle; set => _campaignTitle = value; }
+    public string campaignType { get => _campaignType; set => _campaignType = value; }
+    public string contactNumberField { get => _contactNumberField; set => _contactNumberField = value; }
+    public string contactNameField { get => _contactNameField; set => _contactNameField = value; }
+    public string filterField { get => _filterField; set => _filterField = value; }
+    public string filterValue { get => _filterValue; set => _filterValue = value; }
+    public string interval { get => _interval; set => _interval = value; }
+    public string createdByName { get => _createdByName; set => _createdByName = value; }
+}
