@@ -8,10 +8,7 @@ using System.Security.Cryptography;
 using System.Net.Mail;
 using System.Net.NetworkInformation;
 using System.Security.Cryptography;
-using AjaxControlToolkit;
-using interfaceCMS;
 using System.Security.Authentication;
-using System.Web.UI.Design.WebControls;
 
 
 /// <summary>

@@ -1,7 +1,4 @@
 using System;
-using framework;
-using framework.Common;
-using Npgsql;
 
 /// <summary>
 /// Serialized by field. The private field names form the stored shape, so keep them stable.

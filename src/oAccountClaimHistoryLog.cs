@@ -1,7 +1,4 @@
 using System;
-using framework;
-using framework.Common;
-using Npgsql;
 
 /// <summary>
 /// Serialized by field, so private field names must stay stable for stored copies to load.

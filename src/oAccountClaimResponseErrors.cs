@@ -1,7 +1,4 @@
 using System;
-using framework;
-using framework.Common;
-using Npgsql;
 
 /// <summary>
 /// Serialized by field. Keep private field names stable.

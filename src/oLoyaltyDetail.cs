@@ -1,7 +1,4 @@
 using System;
-using framework;
-using framework.Common;
-using Npgsql;
 
 /// <summary>
 /// Instances are serialized field by field, so renaming or retyping a private field here breaks

@@ -1,6 +1,5 @@
 using System;
 using System.Data.SqlClient;
-using util = framework.data.langExt;
 
 /// <summary>
 /// Marked serializable so symptom records can be persisted or passed across boundaries; every field

@@ -1,7 +1,4 @@
 using System;
-using framework;
-using framework.Common;
-using Npgsql;
 
 /// <summary>
 /// Serialized by field, so every private field, including password and resetCode, is part of any

@@ -1,4 +1,3 @@
-using framework_business.models;
 using System;
 
 

@@ -1,6 +1,3 @@
-using framework_business.models;
-using framework_business.util;
-using framework_library.core;
 using System;
 
 

@@ -1,7 +1,4 @@
-using framework_business.models;
 using framework_library;
-using framework_library.core;
-using framework_library.util;
 using System;
 
 /// <summary>

@@ -423,10 +423,10 @@ WHEN NOT MATCHED THEN
             if (user.customerCode == customerCode)
                 return true;
 
-            // FENLENIA-1 users above PowerUser, other than SuperAdmin, match any tenant.
+            // FENLENIA-1 users above PowerUser, other than SuperUser, match any tenant.
             return user.customerCode == "FENLENIA-1"
                 && user.userType > pNums.UserType.PowerUser.GetHashCode()
-                && user.userType != pNums.UserType.SuperAdmin.GetHashCode();
+                && user.userType != pNums.UserType.SuperUser.GetHashCode();
         }
 
         /// <summary>Migrates ELTAVEX-1 shared users with legacy encrypted passwords to BCrypt.</summary>

@@ -1,5 +1,4 @@
 using framework_library;
-using framework_library.classes;
 
 namespace framework_business
 {

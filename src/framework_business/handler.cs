@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Data;
 using System.Xml.Serialization;
 using framework_library;
+using Framework.Business.Frontend;
 
 
 namespace framework_business

@@ -1,4 +1,5 @@
 using framework_library;
+using Framework.Business.Frontend;
 using System;
 using System.Web;
 

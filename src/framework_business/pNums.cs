@@ -58,6 +58,7 @@ namespace framework_business
         //Purchasing Enums
         public enum WholesalerOrder_DeliveryQuote_Option { Yes = 1556, No, No_Deliveries }
         public enum WholesalerOrder_DeliveryAcceptance_Option { Yes = 1559, No, Not_Applicable }
+        public enum ProcedureCodeType { Normal = 1, Additional };
 
     }
 }

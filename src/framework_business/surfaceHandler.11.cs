@@ -11,7 +11,7 @@ using System.Reflection;
 
 namespace framework_business
 {
-    public class surfaceHandler
+    public partial class surfaceHandler
     {
         #region Imports
 

@@ -3,9 +3,6 @@ using System.Linq;
 using System.Text;
 using System.Data;
 using framework_library;
-using objects_;
-using O_Stuff;
-using pNums;
 using System.Collections;
 using System.Web;
 using System.Web.UI.WebControls;
@@ -592,7 +589,7 @@ namespace framework_business
                 ArrayList surfaceFields = new ArrayList();
                 ArrayList childSurfaces = new ArrayList();
 
-                surfaceFields = xData.GetTypedByCriteriaDistinct("recId", typeof(oSurfaceField), "surfaceId,surfaceFieldTypeId", _surface.recId.ToString() + "," + ((int)pNums.FieldType.ConnectedSurface).ToString(), "relationalSurface", "relationalSurface", "pal_", false);
+                surfaceFields = xData.GetTypedByCriteriaDistinct("recId", typeof(oSurfaceField), "surfaceId,surfaceFieldTypeId", _surface.recId.ToString() + "," + ((int)pNums.FieldType.Grid).ToString(), "relationalSurface", "relationalSurface", "pal_", false);
                 foreach (oSurfaceField field in surfaceFields)
                 {
                     string surfaceTypeConnected = field.relationalSurface;

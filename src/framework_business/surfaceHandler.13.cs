@@ -110,7 +110,7 @@ namespace framework_business
 
                     //form controls
                     string _populateformcustomvalues = string.Empty;
-                    BuildPopulateFormCode(ref _populateformcustomvalues, _surface, _surfaceFields);
+                    BuildPopulateFormCode(ref _populateformcustomvalues, _surface, _surfaceFields, false);
                     // If the marker comment is not in the template, Replace changes nothing and
                     // the code-behind has no custom populate code.
                     _controlcontentformcs = _controlcontentformcs.Replace("//-- {PopulateFormCustomValues} --//", _populateformcustomvalues);

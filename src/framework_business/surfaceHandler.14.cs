@@ -4,6 +4,7 @@ using System.Web;
 using System.Data;
 using System.Data.SqlClient;
 using framework_library;
+using Framework.Business.Frontend;
 
 namespace framework_business
 {

@@ -5,8 +5,9 @@ namespace framework_business
     using System.Data;
     using System.Text;
     using System.Web;
+    using Framework.Business.Frontend;
 
-    public class surfaceHandler
+    public partial class surfaceHandler
     {
         private static void BuildPopulateFormCode(ref string generatedCode, oSurface _surface, ArrayList surfaceFields, bool isView)
         {

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Text;
 using System.Web;
 using framework_library;
+using Framework.Business.Frontend;
 
 namespace framework_business
 {

@@ -6,6 +6,7 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using framework_library;
+using framework_library.businessLogic.workbench;
 
 namespace framework_business
 {

@@ -6,10 +6,6 @@ using System.Web;
 using System.Data.SqlClient;
 using System.Net.Mail;
 using System.Web.Services;
-using palette.view;
-using palette.library;
-using gSurf;
-using palette.business;
 using System.Web.UI;
 
 
@@ -35,7 +31,7 @@ namespace framework_business
                 // stays a new default object and the rule check further down compares each field
                 // against its default members.
                 oSurfaceAction assignedAction = new oSurfaceAction();
-                foreach (oSurfaceAction aa in xData.GetTypedByCriteriaSpecific("recId", typeof(oSurfaceAction), "actionType", (Convert.ToInt32(pNums.SurfaceActionType.Styling)).ToString(), "", "pal_", false))
+                foreach (oSurfaceAction aa in xData.GetTypedByCriteriaSpecific("recId", typeof(oSurfaceAction), "actionType", (Convert.ToInt32(pNums.ActionType.Styling)).ToString(), "", "pal_", false))
                 {
                     if (aa.action == "Text Colour")
                     {

@@ -1,4 +1,5 @@
 using framework_library;
+using Framework.Business.Frontend;
 using Newtonsoft.Json;
 using System;
 using System.Collections;

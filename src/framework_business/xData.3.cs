@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Collections;
 using System.Linq;
 using framework_library;
+using enums = framework_library.enums;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 

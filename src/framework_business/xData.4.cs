@@ -1,4 +1,5 @@
 using framework_library;
+using enums = framework_library.enums;
 using System;
 using System.Collections.Generic;
 using System.Data;

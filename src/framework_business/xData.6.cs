@@ -1,5 +1,6 @@
 using framework_business;
 using framework_library;
+using enums = framework_library.enums;
 using System;
 using System.Collections.Generic;
 using System.Data;

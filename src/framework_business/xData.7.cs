@@ -6,7 +6,6 @@ using System.Data.SqlClient;
 using System.Data;
 using framework_library;
 
-using framework_library.classes;
 using System.Collections;
 using System.Data.SqlTypes;
 using framework_library.enums;

@@ -11,12 +11,12 @@ namespace framework_business
     {
         private const string _tablePrefix = "pal_";
 
-        private static oInteraction ProcesDynamicInteraction(oInteraction interaction, string connectionKey, bool isTransactional, string tablePrefix, bool isCollection, bool useService)
+        private static oInteraction ProcesDynamicInteraction(oInteraction interaction, string connectionKey, bool isTransactional = false, string tablePrefix = _tablePrefix, bool isCollection = false, bool userService = false)
         {
             oInteraction processedInteraction = null;
             try
             {
-                if (useService)
+                if (userService)
                 {
                     //Convert to byte[]
                     byte[] byteInteraction = utils.ObjectToByteArray(interaction);

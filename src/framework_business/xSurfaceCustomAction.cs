@@ -449,7 +449,7 @@ namespace framework_business
                     {
                         foreach (oSurfaceField diagGrp in fldList.Where(r => r.surfaceFieldTypeId == pNums.FieldType.Group.GetHashCode() && r.parentId == diagTab.recId))
                         {
-                            foreach (oSurfaceField relSurf in fldList.Where(r => r.surfaceFieldTypeId == pNums.FieldType.RelationalSurface.GetHashCode() && r.parentId == diagGrp.recId))
+                            foreach (oSurfaceField relSurf in fldList.Where(r => r.surfaceFieldTypeId == pNums.FieldType.Grid.GetHashCode() && r.parentId == diagGrp.recId))
                             {
                                 foreach (oSurface relationalSurface in xData.GetTypedByCriteriaSpecific("recId", typeof(oSurface), "name", relSurf.relationalSurface, "", "pal_", false))
                                 {
@@ -516,7 +516,7 @@ namespace framework_business
                     {
                         foreach (oSurfaceField diagGrp in fldList.Where(r => r.surfaceFieldTypeId == pNums.FieldType.Group.GetHashCode() && r.parentId == diagTab.recId))
                         {
-                            foreach (oSurfaceField relSurf in fldList.Where(r => r.surfaceFieldTypeId == pNums.FieldType.RelationalSurface.GetHashCode() && r.parentId == diagGrp.recId))
+                            foreach (oSurfaceField relSurf in fldList.Where(r => r.surfaceFieldTypeId == pNums.FieldType.Grid.GetHashCode() && r.parentId == diagGrp.recId))
                             {
                                 foreach (oSurface relationalSurface in xData.GetTypedByCriteriaSpecific("recId", typeof(oSurface), "name", relSurf.relationalSurface, "", "pal_", false))
                                 {

@@ -1,6 +1,5 @@
 using framework_business.send_easy;
 using framework_business.objects;
-using framework_library.classes;
 using framework_library;
 using System;
 using System.Threading.Tasks;

@@ -17,15 +17,10 @@ using System.Drawing.Imaging;
 
 using System.Runtime.Serialization.Json;
 
-using framework_library.bubbleEngine;
-using framework_library.entityServices;
 
-using framework_library.entityProviders.workbench;
-using framework_library.entityProviders.workbench.edmx;
 
 using Newtonsoft.Json;
 using BCrypt.Net;
-using framework_library.entityServices.workbench;
 
 namespace framework_library.businessLogic.workbench
 {

@@ -1,13 +1,10 @@
 using System;
-using framework;
-using framework.Common;
-using Npgsql;
 
 /// <summary>
 /// Serialized by field, so the private field names must stay stable.
 /// </summary>
 [System.Serializable]
-public class oSalesView
+public class ovSalesView
     {
         /// <summary>
         /// invoiceNo and receiptNo also default to 0, which reads as "none".

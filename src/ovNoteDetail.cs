@@ -1,13 +1,10 @@
 using System;
-using framework;
-using framework.Common;
-using Npgsql;
 
 /// <summary>
 /// Serialized by field, so renaming private fields breaks reading older serialized copies.
 /// </summary>
 [System.Serializable]
-public class oNoteDetail
+public class ovNoteDetail
 {
     private int _recId;
     #region [PrimaryKey]

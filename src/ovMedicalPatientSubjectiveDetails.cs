@@ -1,13 +1,10 @@
 using System;
-using framework;
-using framework.Common;
-using Npgsql;
 
 /// <summary>
 /// Serialized by field, like the other records here. Field names are part of the stored shape.
 /// </summary>
 [System.Serializable]
-public class oMedicalPatientSubjectiveDetails
+public class ovMedicalPatientSubjectiveDetails
     {
         /// <summary>
         /// 0 until set. Nothing here ties this key to complaintID; each is assigned on its own.
