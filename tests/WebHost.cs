@@ -31,8 +31,10 @@ namespace framework_business.tests
         {
             root = root ?? Path.Combine(Path.GetTempPath(), "site_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(root);
+            File.Copy(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, Path.Combine(root, "Web.config"), true);
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
             AppDomain.CurrentDomain.SetData(".appPath", root);
+            AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
             HttpContext context = new HttpContext(new Request(root));
             SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("test", new SessionStateItemCollection(), new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
             HttpContext.Current = context;

@@ -19,7 +19,7 @@ namespace framework_business
 
             try
             {
-                returnValue = oClient.SendSMS(userId, password, formatMobileNumber(mobileNumber), body, source, deliverydate, mask, "", "", "");
+                returnValue = oClient.SendSMS(userId, password, formatMobileNumber(mobileNumber), body, source, deliverydate, mask, trackingCode1, trackingCode2, trackingCode3);
             }
             catch (Exception ex)
             {
@@ -47,7 +47,7 @@ namespace framework_business
 
             try
             {
-                returnValue = oClient.SendSMSMulti(userId, password, formatMobileNumbers(mobileNumbers), body, source, deliverydate, mask, "", "", "");
+                returnValue = oClient.SendSMSMulti(userId, password, formatMobileNumbers(mobileNumbers), body, source, deliverydate, mask, trackingCode1, trackingCode2, trackingCode3);
             }
             catch (Exception ex)
             {
