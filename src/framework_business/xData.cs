@@ -183,9 +183,13 @@ namespace framework_business
                                             interaction.whereClause += fieldWithIfNull + " = '" + utils.formatSqlString(cArrayValue) + "' ";
                                         }
                                     }
-                                    else
+                                    else if (cArrayValue.Length > 0 || !cArrayName.StartsWith("~ISNOTNULL"))
                                     {
                                         interaction.whereClause += fieldWithIfNull + " = '" + utils.formatSqlString(cArrayValue) + "' ";
+                                    }
+                                    else
+                                    {
+                                        interaction.whereClause += fieldWithIfNull + " ";
                                     }
                                     if (a != criteriaArrayName.Length) interaction.whereClause += " AND ";
                                     break;
