@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Text;
 using Xunit;
 
@@ -8,6 +9,22 @@ namespace framework_business.tests
     /// </summary>
     public class ServiceTests
     {
+        [Fact]
+        public void InteractionsRunThroughTheServiceAsInProcess()
+        {
+            WebHost.Start();
+            int surface = Fixtures.Unique();
+
+            int saved = xData.SaveTyped("recId", typeof(oSurfaceItem), new oSurfaceItem { surfaceId = surface, createdBy = 3, isActive = true }, "pal_", true);
+            ArrayList remote = xData.GetTypedByCriteriaSpecific("recId", typeof(oSurfaceItem), "surfaceId", surface.ToString(), "", "pal_", true);
+            ArrayList local = xData.GetTypedByCriteriaSpecific("recId", typeof(oSurfaceItem), "surfaceId", surface.ToString());
+
+            Assert.True(saved > 0);
+            Assert.Equal(saved, ((oSurfaceItem)Assert.Single(remote)).recId);
+            Assert.Equal(3, ((oSurfaceItem)remote[0]).createdBy);
+            Assert.Equal(((oSurfaceItem)local[0]).recId, ((oSurfaceItem)remote[0]).recId);
+        }
+
         [Fact]
         public void ReleaseFileIsStoredButRefusedToAKeyThatDoesNotDecode()
         {

@@ -103,7 +103,7 @@ namespace framework_business
                     {
                         case pNums.Module.Users:
 
-                            returnValue = xData.GetTypedByCriteriaSpecific("recId", typeof(oUser), "recId", userIds, "surname", "pal_", true);
+                            returnValue.AddRange(xData.GetTypedByCriteriaSpecific("recId", typeof(oUser), "recId", userIds, "surname", "pal_", true));
 
                             break;
 
