@@ -352,6 +352,7 @@ WHEN NOT MATCHED THEN
                 return;
 
             user.verifyCodeWrongAttempts = 0;
+            handler.UpdateCentralUser(user);
         }
 
         public static bool IsLoginAllowed(oUser user)
