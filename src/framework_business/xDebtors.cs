@@ -236,9 +236,8 @@ namespace framework_business
 
                                 // If every printable line falls before the cut-off, no normal row
                                 // would ever print the brought-forward row, so it is written here
-                                // after the last line. This compares against the post-filter count
-                                // of the list.
-                                if (intProcCount == accountList.Count)
+                                // after the last line that is not PA or CA.
+                                if (intProcCount == accountList.Cast<oAccount>().Count(a => (a.procedureType != "PA") && (a.procedureType != "CA")))
                                 {
                                     if (decimal.Round(decRunningBal, 2) != 0)
                                     {
@@ -254,8 +253,10 @@ namespace framework_business
                                         sb.AppendLine("<td>Balance brought forward</td>"); //Description
                                         sb.AppendLine("<td style='text-align:center;'></td>"); //POS
                                         sb.AppendLine("<td style='text-align:right;'></td>"); //NAPPI
+                                        sb.AppendLine("<td style='text-align:center;'></td>"); //Qty
                                         sb.AppendLine("<td style='text-align:right;'></td>"); //Med Liable
                                         sb.AppendLine("<td style='text-align:right;'></td>"); //Pat Liable
+                                        sb.AppendLine("<td style='text-align:right;'></td>"); //Amount
                                         sb.AppendLine("<td style='text-align:right;'>" + utils.returnFormattedDecimal(Convert.ToString(decimal.Round(decRunningBal, 2)), false).Replace("\u00A0", ",") + "</td>"); //Balance
 
                                         sb.AppendLine("</tr>");
@@ -808,8 +809,8 @@ namespace framework_business
                     if(filtered.Count > 0)
                     {
                         // Only the first line's date decides whether the invoice falls in the date
-                        // range. This filter applies even when useDateRange is false.
-                        if ((((oAccount)filtered[0]).dateOfService.Date >= statementDateFrom.Date) && (((oAccount)filtered[0]).dateOfService.Date <= statementDateTo.Date))
+                        // range, or without one whether it is on or before statementDate.
+                        if ((useDateRange) ? ((((oAccount)filtered[0]).dateOfService.Date >= statementDateFrom.Date) && (((oAccount)filtered[0]).dateOfService.Date <= statementDateTo.Date)) : (((oAccount)filtered[0]).dateOfService.Date <= statementDate.Date))
                         {
                             decimal decVat = ((oAccount)filtered[0]).vatRate;
                             header = header.Replace("{Heading}", "Invoice " + xData.BuildDebtorsInvoiceNumber(((oAccount)filtered[0]).recId, false));
@@ -928,10 +929,7 @@ namespace framework_business
                     else if (decBal == 0) strSubj = "Thank you for the payment received";
                     objEmail.Subject = strSubj;
                     objEmail.fromAddress = configFrom;
-                    // toAddress starts as configAdmin. A valid scheme email replaces it, so the
-                    // admin is only kept when no scheme email applies. This means toAddress is
-                    // never empty when it reaches the patient step.
-                    objEmail.toAddress = configAdmin;
+                    objEmail.toAddress = string.Empty;
 
                     if (emailMedAid)
                     {
@@ -1222,6 +1220,7 @@ namespace framework_business
 
                     accModifier.modifier3 = theatreRoom;
 
+                    modifierAmount = 0;
                     foreach (oMedicalProcedure medProc in xData.GetTypedByCriteriaSpecific("recId", typeof(oMedicalProcedure), "code", modifierType, "", "pal_", false, null))
                     {
                         if (medProc.modifier > 0)
@@ -1234,8 +1233,8 @@ namespace framework_business
                         }
                     }
 
-                    // When no procedure row has modifier > 0, modifierAmount keeps the value left
-                    // by the 0011 block, or 0 if that block did not run.
+                    // When no procedure row has modifier > 0, modifierAmount stays 0 and the line
+                    // is the base amount.
                     accModifier.amount = (accBilling.amount + modifierAmount);
                     accModifier.liableMed = (accBilling.amount + modifierAmount);
                     accModifier.liablePat = 0;
@@ -1284,6 +1283,7 @@ namespace framework_business
 
                     accModifier.modifier3 = modifier3a;
 
+                    modifierAmount = 0;
                     foreach (oMedicalProcedure medProc in xData.GetTypedByCriteriaSpecific("recId", typeof(oMedicalProcedure), "code", modifierType, "", "pal_", false, null))
                     {
                         if (medProc.modifier > 0)
@@ -1340,6 +1340,7 @@ namespace framework_business
 
                     accModifier.modifier3 = modifier3;
 
+                    modifierAmount = 0;
                     foreach (oMedicalProcedure medProc in xData.GetTypedByCriteriaSpecific("recId", typeof(oMedicalProcedure), "code", modifierType, "", "pal_", false, null))
                     {
                         if (medProc.modifier > 0)
@@ -1383,6 +1384,7 @@ namespace framework_business
                 {
                     accModifier = (oAccount)utils.CloneObject(accBilling);
 
+                    modifierAmount = 0;
                     foreach (oMedicalProcedure medProc in xData.GetTypedByCriteriaSpecific("recId", typeof(oMedicalProcedure), "code", modifierType, "", "pal_", false, null))
                     {
                         if (medProc.modifier > 0)
