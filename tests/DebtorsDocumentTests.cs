@@ -109,6 +109,41 @@ namespace framework_business.tests
             return mail.Split('\n').First(l => l.StartsWith(name + ":")).Substring(name.Length + 1).Trim();
         }
 
+        /// <summary>
+        /// Runs the tenant layout of the code: a copy of the active setup under that code in the session.
+        /// </summary>
+        private static void Tenant(string code)
+        {
+            oSetup setup = (oSetup)framework_library.utils.CloneObject(Fixtures.Setup());
+            setup.code = code;
+            HttpContext.Current.Session["osetup"] = setup;
+        }
+
+        private static int Surface(string name, params string[] fields)
+        {
+            int surface = xData.SaveTyped("recId", typeof(oSurface), new oSurface { name = name, isActive = true, dateCreated = DateTime.Now });
+            for (int i = 0; i < fields.Length; i++)
+                xData.SaveTyped("recId", typeof(oSurfaceField), new oSurfaceField { surfaceId = surface, surfaceFieldName = fields[i], surfaceFieldTypeId = fields[i] == "ParentSurfaceItemId" ? 4 : 3, isActive = true, sequence = i + 1 });
+            return surface;
+        }
+
+        /// <summary>
+        /// An item of the surface with the values given as name, value, name, value...
+        /// </summary>
+        private static int Item(int surface, params string[] values)
+        {
+            int item = xData.SaveTyped("recId", typeof(oSurfaceItem), new oSurfaceItem { surfaceId = surface, isActive = true, dateCreated = DateTime.Now });
+            for (int i = 0; i < values.Length; i += 2)
+            {
+                oSurfaceField field = (oSurfaceField)xData.GetTypedByCriteriaSpecific("recId", typeof(oSurfaceField), "surfaceId,surfaceFieldName", surface + "," + values[i])[0];
+                oSurfaceFieldData data = new oSurfaceFieldData { surfaceId = surface, surfaceItemId = item, surfaceFieldID = field.recId, surfaceFieldValueChar = values[i + 1] };
+                if (field.surfaceFieldTypeId == 4)
+                    data.surfaceFieldValueNum = int.Parse(values[i + 1]);
+                xData.SaveTyped("recId", typeof(oSurfaceFieldData), data);
+            }
+            return item;
+        }
+
         [Fact]
         public void StatementPdf()
         {
@@ -262,6 +297,72 @@ namespace framework_business.tests
             Assert.Equal("claims" + patient.surfaceItemId + "@scheme.test, admin@practice.test", Header(mail, "To"));
             Assert.Equal("Thank you for the payment received", Header(mail, "Subject"));
             Assert.Contains("your account has been settled in full", mail);
+        }
+
+        [Fact]
+        public void AccountHeaderFromThePatientItem()
+        {
+            WebHost.Start();
+            Tenant("SHOU-1");
+            string scheme = "MS" + Fixtures.Unique();
+            xData.SaveTyped("recId", typeof(oMedicalScheme), new oMedicalScheme { code = scheme, name = "Discovery Health", isActive = true });
+            int surface = Surface("Patients" + Fixtures.Unique(), "PatientInformation_PatientDetails_DateofBirth", "PatientInformation_PatientDetails_PatientNumber",
+                "PatientInformation_PatientDetails_Title", "PatientInformation_PatientDetails_FirstNames", "PatientInformation_PatientDetails_Surname",
+                "PatientInformation_MedicalAidIfapplicable_MembershipNumber", "PatientInformation_MedicalAidIfapplicable_DependantCode",
+                "PatientInformation_MedicalAidIfapplicable_MedicalAidSchemeName");
+            int item = Item(surface, "PatientInformation_PatientDetails_DateofBirth", "2011-07-14", "PatientInformation_PatientDetails_PatientNumber", "1207",
+                "PatientInformation_PatientDetails_Title", "miss", "PatientInformation_PatientDetails_FirstNames", "lindiwe", "PatientInformation_PatientDetails_Surname", "khumalo",
+                "PatientInformation_MedicalAidIfapplicable_MembershipNumber", "DH998877", "PatientInformation_MedicalAidIfapplicable_DependantCode", "02",
+                "PatientInformation_MedicalAidIfapplicable_MedicalAidSchemeName", scheme);
+
+            int surnameOnly = Item(surface, "PatientInformation_PatientDetails_DateofBirth", "1980-01-02", "PatientInformation_PatientDetails_PatientNumber", "1208",
+                "PatientInformation_PatientDetails_Surname", "Mokoena");
+
+            oAccount account = xDebtors.SetAccountItem(item, surface, new oUser { recId = 7 });
+            oAccount withoutFirstNames = xDebtors.SetAccountItem(surnameOnly, surface, new oUser { recId = 7 });
+
+            Assert.Equal(item, account.surfaceItemId);
+            Assert.Equal(7, account.userId);
+            Assert.Equal("Miss L Lindiwe Khumalo", account.patientTitle + " " + account.patientInitials + " " + account.patientName + " " + account.patientSurname);
+            Assert.Equal(new DateTime(2011, 7, 14), account.birthDate);
+            Assert.Equal(1207, account.patientNumber);
+            Assert.Equal("DH998877 02 " + scheme + " Discovery Health", account.medAidNumber + " " + account.patientCode + " " + account.medCode + " " + account.medAidName);
+            Assert.Equal("|Mokoena", withoutFirstNames.patientInitials + "|" + withoutFirstNames.patientSurname);
+        }
+
+        [Fact]
+        public void BillingLinesPriceTheBookedProcedures()
+        {
+            WebHost.Start();
+            int unique = Fixtures.Unique();
+            oAccount patient = Patient(unique);
+            patient.medCode = "MS" + unique;
+            xData.SaveTyped("recId", typeof(oMedicalScheme), new oMedicalScheme { code = patient.medCode, name = "Fedhealth Maxima", planCode = "FED" + unique, isActive = true });
+            xData.SaveTyped("recId", typeof(oTariffPlan), new oTariffPlan { code = "FED" + unique, name = "Fedhealth", liableIndicator = 0, claimActivated = true });
+            xData.SaveTyped("recId", typeof(oPlaceOfService), new oPlaceOfService { indicator = unique, rateType = "IH", display = "Hospital", isActive = true });
+            int surgery = xData.SaveTyped("recId", typeof(oMedicalProcedure), new oMedicalProcedure { code = "K" + unique, description = "Arthroscopy", codeType = 1 });
+            int consult = xData.SaveTyped("recId", typeof(oMedicalProcedure), new oMedicalProcedure { code = "3602", description = "Consultation", codeType = 1, nonSurgical = true });
+            xData.SaveTyped("recId", typeof(oTariffRate), new oTariffRate { planCode = "FED" + unique, procedureCode = "K" + unique, rate = 50, iHRate = 300, oHRate = 200 });
+            xData.SaveTyped("recId", typeof(oTariffRate), new oTariffRate { planCode = "FED" + unique, procedureCode = "3602", rate = 120, iHRate = 999, oHRate = 999 });
+            oSurface found = xData.GetTypedByCriteriaSpecific("recId", typeof(oSurface), "name", "Examinations").Cast<oSurface>()
+                .FirstOrDefault(e => xData.VerifyExists("recId", typeof(oSurfaceField), "surfaceId,surfaceFieldName", e.recId + ",ParentSurfaceItemId"));
+            int examinations = found != null ? found.recId : Surface("Examinations", "ParentSurfaceItemId");
+            int exam = Item(examinations, "ParentSurfaceItemId", unique.ToString());
+            xData.SaveSurfaceItemToQueryTable(examinations, exam);
+            xData.SaveTyped("recId", typeof(oMedicalPatientProcedureBooking), new oMedicalPatientProcedureBooking { surfaceItemId = exam, procedureId = surgery, procedureQty = 2 });
+            xData.SaveTyped("recId", typeof(oMedicalPatientProcedureBooking), new oMedicalPatientProcedureBooking { surfaceItemId = exam, procedureId = consult, procedureQty = 1 });
+            Func<ArrayList> bill = () => xDebtors.SetAccountBillingLines(patient, new List<string> { "0011;30", "0018;L;1" }, new DateTime(2024, 3, 5, 14, 0, 0), "M75.1", "", "", "AUTH1", "Dr Naidoo", "0456789", unique, "");
+
+            Assert.Empty(bill());
+            Tenant("SHOU-1");
+            oAccount[] lines = bill().Cast<oAccount>().ToArray();
+
+            Assert.Equal(new[] { "K" + unique + "||600|600|0", "K" + unique + "|0011|203.976|203.976|1", "K" + unique + "|0018|600|600|2", "3602||120|120|0" },
+                lines.Select(l => l.procedureCode + "|" + l.modifier1 + "|" + l.amount.ToString("0.###") + "|" + l.liableMed.ToString("0.###") + "|" + l.sequence));
+            Assert.Equal(300m, lines[0].unitFee);
+            Assert.Equal(new DateTime(2024, 3, 5), lines[0].dateOfService);
+            Assert.True(lines.All(l => l.procedureType == "TI" && l.planCode == "FED" + unique && l.claimSend && l.placeOfService == unique && l.icd1 == "M75.1" && l.liablePat == 0));
+            Assert.Equal(1523.976m, lines[3].runningBal);
         }
     }
 }

@@ -1033,9 +1033,7 @@ namespace framework_business
                         if (objAccountLine.name.Length > 1) objAccountLine.name = objAccountLine.name.Substring(0, 1).ToUpper() + objAccountLine.name.Substring(1).ToLower();
                         objAccountLine.surname = (r.Table.Columns.Contains("PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_Surname")) ? r["PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_Surname"].ToString() : string.Empty;
                         if (objAccountLine.surname.Length > 1) objAccountLine.surname = objAccountLine.surname.Substring(0, 1).ToUpper() + objAccountLine.surname.Substring(1).ToLower();
-                        // Substring(0, 1) throws when the column exists but is empty; the other
-                        // setup branch guards this.
-                        objAccountLine.initials = (r.Table.Columns.Contains("PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_FirstNames")) ? r["PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_FirstNames"].ToString().Substring(0, 1).ToUpper() : string.Empty;
+                        objAccountLine.initials = (objAccountLine.name.Length < 1) ? string.Empty : objAccountLine.name.Substring(0, 1).ToUpper();
                         objAccountLine.idNumber = (r.Table.Columns.Contains("PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_IDPassportNumber")) ? r["PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_IDPassportNumber"].ToString() : string.Empty;
                         objAccountLine.gender = (r.Table.Columns.Contains("PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_Gender")) ? r["PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_Gender"].ToString() : string.Empty;
                         objAccountLine.postalAddress = (r.Table.Columns.Contains("PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_PostalAddress")) ? r["PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_PostalAddress"].ToString() : string.Empty;
@@ -1052,7 +1050,7 @@ namespace framework_business
                         if (objAccountLine.patientName.Length > 1) objAccountLine.patientName = objAccountLine.patientName.Substring(0, 1).ToUpper() + objAccountLine.patientName.Substring(1).ToLower();
                         objAccountLine.patientSurname = (r.Table.Columns.Contains("PatientInformation_PatientDetails_Surname")) ? r["PatientInformation_PatientDetails_Surname"].ToString() : string.Empty;
                         if (objAccountLine.patientSurname.Length > 1) objAccountLine.patientSurname = objAccountLine.patientSurname.Substring(0, 1).ToUpper() + objAccountLine.patientSurname.Substring(1).ToLower();
-                        objAccountLine.patientInitials = (r.Table.Columns.Contains("PatientInformation_PatientDetails_FirstNames")) ? r["PatientInformation_PatientDetails_FirstNames"].ToString().Substring(0, 1).ToUpper() : string.Empty;
+                        objAccountLine.patientInitials = (objAccountLine.patientName.Length < 1) ? string.Empty : objAccountLine.patientName.Substring(0, 1).ToUpper();
                         objAccountLine.medAidNumber = (r.Table.Columns.Contains("PatientInformation_MedicalAidIfapplicable_MembershipNumber")) ? r["PatientInformation_MedicalAidIfapplicable_MembershipNumber"].ToString() : string.Empty;
                         objAccountLine.patientCode = (r.Table.Columns.Contains("PatientInformation_MedicalAidIfapplicable_DependantCode")) ? r["PatientInformation_MedicalAidIfapplicable_DependantCode"].ToString() : string.Empty;
                         objAccountLine.medCode = (r.Table.Columns.Contains("PatientInformation_MedicalAidIfapplicable_MedicalAidSchemeName")) ? r["PatientInformation_MedicalAidIfapplicable_MedicalAidSchemeName"].ToString() : string.Empty;
