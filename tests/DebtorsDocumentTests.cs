@@ -1,9 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net.Configuration;
 using System.Web;
 using Xunit;
 
@@ -46,7 +48,7 @@ namespace framework_business.tests
             return new oAccount { surfaceItemId = item, title = "Mr", surname = "Dube", name = "Sipho", patientName = "Thabo", patientSurname = "Dube", email = "thabo" + item + "@patients.test", medCode = "", postalAddress = "1 Main Road~1~Durban" };
         }
 
-        private static void Line(oAccount patient, int practice, DateTime date, string type, decimal amount, int sequence = 1, string code = "0190", int invoiceNo = 0, bool visible = true)
+        private static void Line(oAccount patient, int practice, DateTime date, string type, decimal amount, int sequence = 1, string code = "0190", int invoiceNo = 0)
         {
             oAccount line = (oAccount)framework_library.utils.CloneObject(patient);
             line.practiceNo = practice;
@@ -60,7 +62,7 @@ namespace framework_business.tests
             line.qty = 1;
             line.sequence = sequence;
             line.invoiceNo = invoiceNo;
-            line.isVisible = visible;
+            line.isVisible = true;
             line.vatRate = 15;
             line.placeOfService = 11;
             xData.SaveTyped("recId", typeof(oAccount), line);
@@ -100,7 +102,8 @@ namespace framework_business.tests
         /// </summary>
         private static string Mail(string address)
         {
-            return new DirectoryInfo("/tmp/fb-services/mail").GetFiles("*.eml").OrderByDescending(f => f.LastWriteTimeUtc)
+            SmtpSection smtp = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
+            return new DirectoryInfo(smtp.SpecifiedPickupDirectory.PickupDirectoryLocation).GetFiles("*.eml").OrderByDescending(f => f.LastWriteTimeUtc)
                 .Select(f => File.ReadAllText(f.FullName)).First(m => m.Split('\n').Any(l => l.StartsWith("To:") && l.Contains(address)));
         }
 
@@ -314,7 +317,6 @@ namespace framework_business.tests
                 "PatientInformation_PatientDetails_Title", "miss", "PatientInformation_PatientDetails_FirstNames", "lindiwe", "PatientInformation_PatientDetails_Surname", "khumalo",
                 "PatientInformation_MedicalAidIfapplicable_MembershipNumber", "DH998877", "PatientInformation_MedicalAidIfapplicable_DependantCode", "02",
                 "PatientInformation_MedicalAidIfapplicable_MedicalAidSchemeName", scheme);
-
             int surnameOnly = Item(surface, "PatientInformation_PatientDetails_DateofBirth", "1980-01-02", "PatientInformation_PatientDetails_PatientNumber", "1208",
                 "PatientInformation_PatientDetails_Surname", "Mokoena");
 
@@ -334,6 +336,7 @@ namespace framework_business.tests
         public void BillingLinesPriceTheBookedProcedures()
         {
             WebHost.Start();
+            Fixtures.Setup();
             int unique = Fixtures.Unique();
             oAccount patient = Patient(unique);
             patient.medCode = "MS" + unique;
