@@ -6,7 +6,7 @@
 -- amount of a charge line (anything but a quote, payment or credit note), Received the size of a
 -- payment or credit note, Quoted the amount of a quote, Due what is left of a charge after
 -- allocations. RunningBalance is the stored runningBal (UpdateRunningTotals), which the statement
--- code sums for the opening balance before it recomputes the balances. Number is the document
+-- code recomputes from Invoiced and Received before it prints it. Number is the document
 -- number with the active setup's prefix and zero-padding (payments by receiptNo, the others by
 -- invoiceNo); Display is the line's description, else the kind of document and its number.
 CREATE OR REPLACE VIEW pal_vSalesView AS

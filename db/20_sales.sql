@@ -279,7 +279,7 @@ END $$;
 
 -- The surface data of the items whose "<tab>_<group>_CustomerTradingName" field holds the name
 -- (compared without case, as SQL Server's collation does): one row per item, itemID and one column
--- per field name holding its display value (the pick-list text for a look-up).
+-- per field name holding the value its field type keeps (the pick-list text for a look-up).
 CREATE OR REPLACE FUNCTION sp_getcustomerfromtradingname(tradingname text) RETURNS SETOF refcursor
 LANGUAGE plpgsql AS $$
 #variable_conflict use_variable
@@ -305,9 +305,12 @@ BEGIN
         OPEN c FOR EXECUTE format(
             'SELECT v.surfaceItemId AS "itemID", %s
                FROM (SELECT d.surfaceItemId, f.surfaceFieldName AS name,
-                            coalesce(l.display, d.surfaceFieldValueChar, d.surfaceFieldValueNum::text,
-                                     d.surfaceFieldValueDecimal::text, to_char(d.surfaceFieldValueDate, ''YYYY/MM/DD''),
-                                     d.surfaceFieldValueBool::text) AS val
+                            CASE WHEN f.surfaceFieldTypeId IN (6, 9) THEN coalesce(l.display, d.surfaceFieldValueChar)
+                                 WHEN f.surfaceFieldTypeId = 4 THEN d.surfaceFieldValueNum::text
+                                 WHEN f.surfaceFieldTypeId = 5 THEN d.surfaceFieldValueDecimal::text
+                                 WHEN f.surfaceFieldTypeId IN (7, 34) THEN to_char(d.surfaceFieldValueDate, ''YYYY/MM/DD'')
+                                 WHEN f.surfaceFieldTypeId = 8 THEN d.surfaceFieldValueBool::text
+                                 ELSE d.surfaceFieldValueChar END AS val
                        FROM pal_SurfaceFieldData d
                        JOIN pal_SurfaceField f ON f.recId = d.surfaceFieldID
                        LEFT JOIN pal_SurfaceLookup l ON l.recId = d.surfaceFieldLookupID

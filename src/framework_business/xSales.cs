@@ -90,7 +90,7 @@ namespace framework_business
                     {
                         if (salesItem.dateOfService < statementDateFrom.Value)
                         {
-                            priorBalance += salesItem.RunningBalance;
+                            priorBalance += salesItem.Invoiced - Math.Abs(salesItem.Received);
                         }
                     }
                 }
@@ -247,6 +247,7 @@ namespace framework_business
                 string templateBody = string.Empty;
                 ovSalesView salesView = new ovSalesView();
                 ArrayList salesList = new ArrayList();
+                ArrayList itemsFinal = null;
                 // Each document type loads its own line list and may replace salesMain. From here
                 // on, salesMain is the record whose numbers and customer details appear in the
                 // header.
@@ -282,7 +283,7 @@ namespace framework_business
                         // the "publ_" prefix.
                         if (handler.ReturnSetup(false).code == "CAPI-1")
                         {
-                            salesList = xData.GetTypedByCriteriaSpecific(
+                            itemsFinal = xData.GetTypedByCriteriaSpecific(
                             "recId", typeof(oSalesItemsFinal), "ParentSurfaceItemId",
                             salesMain.recId.ToString(),
                             "",
@@ -313,7 +314,7 @@ namespace framework_business
                         // their sequence number.
                         if (handler.ReturnSetup(false).code == "CAPI-1")
                         {
-                            salesList = xData.GetTypedByCriteriaSpecific(
+                            itemsFinal = xData.GetTypedByCriteriaSpecific(
                             "recId", typeof(oQuoteItemsFinal), "ParentSurfaceItemId,isActive,status",
                             salesMain.surfaceItemId.ToString() + ",1,1",
                             "QuoteItemsFinal_QuoteItemsFinal_QuoteItemsFinalSequenceNumber",
@@ -333,10 +334,9 @@ namespace framework_business
                             "recId", typeof(oSales), "surfaceItemId,invoiceNo,itemType",
                             salesMain.surfaceItemId.ToString() + "," + documentNo + ",QT", "sequence",
                             "pal_", false, (string)null);
-                        // For quotes, the first QT row is taken only when no record was passed in.
-                        // Otherwise the caller's salesMain, including its vatRate, drives the
-                        // totals.
-                        if (salesList.Count > 0 && salesMain == null)
+                        // For quotes, the first QT row becomes salesMain when any are found, and
+                        // its vatRate drives the totals.
+                        if (salesList.Count > 0)
                             salesMain = (oSales)salesList[0];
                         break;
                     case pNums.DocumentType.Receipt:
@@ -582,14 +582,14 @@ namespace framework_business
                         templateBody = templateBody.Replace("{Totals}", BuildSalesTotals(salesList, docType, statementDateTo, (oSales)null));
                         break;
                     case pNums.DocumentType.Invoice:
-                        templateBody = templateBody.Replace("{AccountLines}", BuildSalesInvoiceLines(salesList, pNums.TemplateType.Sales, true, (string)null, docType));
-                        templateBody = templateBody.Replace("{Totals}", BuildSalesTotals(salesList, docType, statementDateTo, (oSales)null));
+                        templateBody = templateBody.Replace("{AccountLines}", BuildSalesInvoiceLines(itemsFinal ?? salesList, pNums.TemplateType.Sales, true, (string)null, docType));
+                        templateBody = templateBody.Replace("{Totals}", BuildSalesTotals(itemsFinal ?? salesList, docType, statementDateTo, (oSales)null));
                         break;
                     case pNums.DocumentType.Quote:
-                        templateBody = templateBody.Replace("{AccountLines}", BuildSalesInvoiceLines(salesList, pNums.TemplateType.Sales, true, (string)null, docType));
+                        templateBody = templateBody.Replace("{AccountLines}", BuildSalesInvoiceLines(itemsFinal ?? salesList, pNums.TemplateType.Sales, true, (string)null, docType));
                         // Only quotes pass salesMain to BuildSalesTotals, which makes its vatRate
                         // override the company rate.
-                        templateBody = templateBody.Replace("{Totals}", BuildSalesTotals(salesList, docType, statementDateTo, salesMain));
+                        templateBody = templateBody.Replace("{Totals}", BuildSalesTotals(itemsFinal ?? salesList, docType, statementDateTo, salesMain));
                         break;
                     case pNums.DocumentType.Receipt:
                         templateBody = templateBody.Replace("{AccountLines}", BuildSalesReceiptLines(salesMain, salesList, salesView));
@@ -792,10 +792,10 @@ namespace framework_business
                             accountLines.AppendLine("<td style='text-align:center;'>" + salesItem.WarehouseLocation + "</td>");
                             accountLines.AppendLine("<td style='text-align:center;'>" + salesItem.Location + "</td>");
                             oPurchaseOrderPickingSlipQuoteItemFinal poPickingSlipItem = (oPurchaseOrderPickingSlipQuoteItemFinal)(object)salesItem;
+                            accountLines.AppendLine("<td style='text-align:center;'>" + (poPickingSlipItem.Available).ToString() + "</td>");
                             // Outstanding is the available quantity minus the quantity already
                             // picked.
                             accountLines.AppendLine("<td style='text-align:center;'>" + (salesItem.QuoteItemsFinal_QuoteItemsFinal_QuoteItemsFinalQuantityAvailable - poPickingSlipItem.Available).ToString() + "</td>");
-                            accountLines.AppendLine("<td style='text-align:center;'>" + (poPickingSlipItem.Available).ToString() + "</td>");
                             accountLines.AppendLine("<td style='text-align:center;'>" + poPickingSlipItem.LocationBin + "</td>");
                         }
                         accountLines.AppendLine("</tr>");
@@ -1001,7 +1001,7 @@ namespace framework_business
                         {
                             foreach (oSales sales in salesItemList)
                             {
-                                Nett += sales.amount;
+                                Nett += jaldenor.vatRegistered && jaldenor.vatRate > Decimal.Zero ? 100 / (100 + jaldenor.vatRate) * sales.amount : sales.amount;
                                 surfaceItemId = sales.surfaceItemId;
                             }
                         }
@@ -1112,7 +1112,7 @@ namespace framework_business
                         {
                             foreach (oSales sales in salesItemList)
                             {
-                                Nett += sales.amount;
+                                Nett += jaldenor.vatRegistered && jaldenor.vatRate > Decimal.Zero ? 100 / (100 + jaldenor.vatRate) * sales.amount : sales.amount;
                                 surfaceItemId = sales.surfaceItemId;
                             }
                         }

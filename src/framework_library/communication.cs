@@ -1,4 +1,7 @@
 using System;
+using System.Configuration;
+using System.Net;
+using System.Net.Configuration;
 using System.Net.Mail;
 
 namespace framework_library
@@ -19,6 +22,9 @@ namespace framework_library
                 using (MailMessage message = new MailMessage())
                 using (SmtpClient client = new SmtpClient())
                 {
+                    SmtpSection settings = ApplyMailSettings(client);
+                    if (settings != null && !string.IsNullOrEmpty(settings.From))
+                        message.From = new MailAddress(settings.From);
                     if (!string.IsNullOrEmpty(email.fromAddress))
                         message.From = new MailAddress(email.fromAddress, fromDisplayName ?? string.Empty);
                     AddAddresses(message.To, email.toAddress);
@@ -39,6 +45,29 @@ namespace framework_library
                 exception.HandleException("communication:", "SendAnEmail", ex, null, true);
                 return false;
             }
+        }
+
+        /// <summary>
+        /// Mono's SmtpClient does not read system.net/mailSettings/smtp itself, so a client that
+        /// came up without a host or pickup folder takes the section's settings here.
+        /// </summary>
+        private static SmtpSection ApplyMailSettings(SmtpClient client)
+        {
+            SmtpSection settings = ConfigurationManager.GetSection("system.net/mailSettings/smtp") as SmtpSection;
+            if (settings == null || !string.IsNullOrEmpty(client.Host) || !string.IsNullOrEmpty(client.PickupDirectoryLocation))
+                return settings;
+            client.DeliveryMethod = settings.DeliveryMethod;
+            if (settings.DeliveryMethod == SmtpDeliveryMethod.SpecifiedPickupDirectory)
+                client.PickupDirectoryLocation = settings.SpecifiedPickupDirectory.PickupDirectoryLocation;
+            else if (!string.IsNullOrEmpty(settings.Network.Host))
+            {
+                client.Host = settings.Network.Host;
+                client.Port = settings.Network.Port;
+                client.EnableSsl = settings.Network.EnableSsl;
+                if (!string.IsNullOrEmpty(settings.Network.UserName))
+                    client.Credentials = new NetworkCredential(settings.Network.UserName, settings.Network.Password);
+            }
+            return settings;
         }
 
         private static void AddAddresses(MailAddressCollection addresses, string list)
