@@ -97,16 +97,15 @@ namespace framework_business
             openBalance = 0;
             try
             {
-                // The opening balance sums the RunningBalance of earlier rows as they arrive from
-                // the query. It is computed before the recalculation below overwrites
-                // RunningBalance, so it reflects the stored values, not the recomputed ones.
+                // The opening balance adds up the earlier rows as the running balance below does:
+                // invoiced amounts less payments, whatever their stored sign.
                 if (statementDateFrom != null)  //Calc the openbalance 
                 {
                     foreach (ovPurchasesView purchasesAccountView in purchasesList)
                     {
                         if (purchasesAccountView.dateOfService < statementDateFrom)
                         {
-                            openBalance = openBalance + purchasesAccountView.RunningBalance;
+                            openBalance = openBalance + purchasesAccountView.Invoiced - Math.Abs(purchasesAccountView.Received);
                         }
 
                     }
@@ -657,14 +656,12 @@ namespace framework_business
                                         // throws and the whole document fails.
                                         if (iitem.recId.ToString() == refLine.Substring(0, refLine.IndexOf(':'))) amtPayments = amtPayments + Convert.ToDecimal(refLine.Substring(refLine.IndexOf(':') + 1));
                                     }
-                                    else if (iitem.recId.ToString() == refLine) amtPayments = amtPayments + item.amount;
+                                    else if (iitem.recId.ToString() == refLine) amtPayments = amtPayments + iitem.amount;
                                 }
                             }
                         }
-                        // Payments are added to the total here, while the quote branch subtracts
-                        // them. The sign of the stored payment amounts therefore decides whether
-                        // Amount Due is reduced.
-                        amtInvoiceBalance = amtInvoiceTotal + amtPayments;
+                        // Amount Due is the total less the payments allocated to its lines.
+                        amtInvoiceBalance = amtInvoiceTotal - amtPayments;
 
                         totals.AppendLine("<br/><table style=width:100%>");
 
