@@ -32,6 +32,26 @@ namespace framework_business.tests
         }
 
         /// <summary>
+        /// A new item of an unpublished surface with its field values ("name=value"; the fields
+        /// are made on first use, ParentSurfaceItemId as a number, the others as text).
+        /// </summary>
+        public static int SurfaceItem(int surface, params string[] values)
+        {
+            int item = xData.SaveTyped("recId", typeof(oSurfaceItem), new oSurfaceItem { surfaceId = surface, isActive = true, dateCreated = DateTime.Now });
+            foreach (string pair in values)
+            {
+                string name = pair.Substring(0, pair.IndexOf('='));
+                string value = pair.Substring(name.Length + 1);
+                bool number = name == "ParentSurfaceItemId";
+                ArrayList found = xData.GetTypedByCriteriaSpecific("recId", typeof(oSurfaceField), "surfaceId,surfaceFieldName", surface + "," + name);
+                int field = found.Count > 0 ? ((oSurfaceField)found[0]).recId
+                    : xData.SaveTyped("recId", typeof(oSurfaceField), new oSurfaceField { surfaceId = surface, surfaceFieldName = name, surfaceFieldTypeId = (int)(number ? pNums.FieldType.Number : pNums.FieldType.Text), isActive = true });
+                xData.SaveTyped("recId", typeof(oSurfaceFieldData), new oSurfaceFieldData { surfaceId = surface, surfaceItemId = item, surfaceFieldID = field, surfaceFieldValueChar = number ? "" : value, surfaceFieldValueNum = number ? int.Parse(value) : 0 });
+            }
+            return item;
+        }
+
+        /// <summary>
         /// The PDF's text with its white space run together.
         /// </summary>
         public static string Text(string pdf)

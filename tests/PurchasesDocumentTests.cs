@@ -159,6 +159,24 @@ namespace framework_business.tests
         }
 
         [Fact]
+        public void SupplierHeaderFromTheContactItem()
+        {
+            WebHost.Start();
+            int supplier = Documents.SurfaceItem(Fixtures.Unique(), "Supplier_Details_ContactName=mcDONALD", "Supplier_Details_Email=orders@bolt.co.za",
+                "Supplier_Details_VATRegistered=4999999999", "Supplier_Details_PostalAddress=2 Dock Road", "Supplier_Details_AccountCode=BOLT01");
+            Documents.SurfaceItem(Fixtures.Unique(), "ParentSurfaceItemId=" + supplier, "Contact_Details_Email=sales@bolt.co.za");
+
+            oPurchases header = xPurchases.SetPurchasesContact(supplier);
+
+            Assert.Equal("Mcdonald", header.name);
+            Assert.Equal("orders@bolt.co.za", header.email);
+            Assert.Equal("4999999999", header.vatNum);
+            Assert.Equal("2 Dock Road", header.postalAddress);
+            Assert.Equal("BOLT01", header.accountNo);
+            Assert.Equal("sales@bolt.co.za", header.emailCC);
+        }
+
+        [Fact]
         public void TransactionNumbersArePaddedBetweenPrefixAndNumber()
         {
             Assert.Equal("PINV00042", xPurchases.BuildNextTransactionNumber("PINV", 9, 42));

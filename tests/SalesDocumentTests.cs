@@ -51,23 +51,6 @@ namespace framework_business.tests
             return Documents.Text(Path.Combine(path, file));
         }
 
-        /// <summary>
-        /// A customer surface item with a trading name and a VAT number (the EAV store); returns
-        /// the trading name.
-        /// </summary>
-        private static string Customer(string vatNumber)
-        {
-            string name = "Acme " + Fixtures.Unique();
-            int surface = Fixtures.Unique();
-            int item = xData.SaveTyped("recId", typeof(oSurfaceItem), new oSurfaceItem { surfaceId = surface, isActive = true, dateCreated = DateTime.Now });
-            foreach (string[] value in new[] { new[] { "Customer_Details_CustomerTradingName", name }, new[] { "Customer_Details_CustomerVATRegistered", vatNumber } })
-            {
-                int field = xData.SaveTyped("recId", typeof(oSurfaceField), new oSurfaceField { surfaceId = surface, surfaceFieldName = value[0], surfaceFieldTypeId = (int)pNums.FieldType.Text, isActive = true });
-                xData.SaveTyped("recId", typeof(oSurfaceFieldData), new oSurfaceFieldData { surfaceId = surface, surfaceItemId = item, surfaceFieldID = field, surfaceFieldValueChar = value[1] });
-            }
-            return name;
-        }
-
         [Fact]
         public void InvoicePdf()
         {
@@ -160,7 +143,9 @@ namespace framework_business.tests
             int customer = Fixtures.Unique();
             int order = Fixtures.Unique();
             int no = xData.GetInvoiceNoSales("TI");
-            xData.SaveTyped("recId", typeof(oSales), new oSales { surfaceItemId = customer, itemType = "TI", invoiceNo = no, amount = 517.50m, name = Customer("4123456789"), isVisible = true, dateOfService = day });
+            string tradingName = "Acme " + Fixtures.Unique();
+            Documents.SurfaceItem(Fixtures.Unique(), "Customer_Details_CustomerTradingName=" + tradingName, "Customer_Details_CustomerVATRegistered=4123456789");
+            xData.SaveTyped("recId", typeof(oSales), new oSales { surfaceItemId = customer, itemType = "TI", invoiceNo = no, amount = 517.50m, name = tradingName, isVisible = true, dateOfService = day });
             xData.SaveTyped("recId", typeof(oSalesItemsFinal), new oSalesItemsFinal { itemID = order + 1, surfaceId = 1, isActive = true, ParentSurfaceItemId = order, SalesItemsFinal_SalesItemsFinal_SalesItemsFinalPartNumber = "P-100", SalesItemsFinal_SalesItemsFinal_SalesItemsFinalDescription = "Pump", SalesItemsFinal_SalesItemsFinal_SalesItemsFinalWeightKG = 2.5m, SalesItemsFinal_SalesItemsFinal_SalesItemsFinalQuantityRequired = 4, SalesItemsFinal_SalesItemsFinal_SalesItemsFinalUnitPriceZAR = 100, SalesItemsFinal_SalesItemsFinal_SalesItemsFinalTotalPriceZAR = 400 }, "publ_");
             xData.SaveTyped("recId", typeof(oSalesItemsFinal), new oSalesItemsFinal { itemID = order + 2, surfaceId = 1, isActive = true, ParentSurfaceItemId = order, SalesItemsFinal_SalesItemsFinal_SalesItemsFinalPartNumber = "P-200", SalesItemsFinal_SalesItemsFinal_SalesItemsFinalDescription = "Valve", SalesItemsFinal_SalesItemsFinal_SalesItemsFinalWeightKG = 1, SalesItemsFinal_SalesItemsFinal_SalesItemsFinalQuantityRequired = 1, SalesItemsFinal_SalesItemsFinal_SalesItemsFinalUnitPriceZAR = 50, SalesItemsFinal_SalesItemsFinal_SalesItemsFinalTotalPriceZAR = 50 }, "publ_");
 
@@ -213,6 +198,42 @@ namespace framework_business.tests
             Assert.Equal("note/" + note.recId, attachment.folderName);
             Assert.Matches("^" + note.recId + "_[a-z0-9]{9}\\.pdf$", attachment.fileName);
             Assert.Contains("INV" + no, Documents.Text(Path.Combine(site, "upload", "note", note.recId.ToString(), "file", attachment.fileName)));
+        }
+
+        [Fact]
+        public void CustomerHeaderFromTheCustomerItem()
+        {
+            WebHost.Start();
+            int customer = Documents.SurfaceItem(Fixtures.Unique(), "Customer_Details_CustomerTradingName=ACME LTD", "Customer_Details_CustomerPrimaryEmail=accounts@acme.co.za",
+                "Customer_Details_CustomerVATRegistered=Yes", "Customer_Details_CustomerPostalAddress=1 Main Road~|~Cape Town", "Customer_Details_CustomerCode=ACME01");
+            int contacts = Fixtures.Unique();
+            Documents.SurfaceItem(contacts, "ParentSurfaceItemId=" + customer, "Contact_Details_Email=jane@acme.co.za");
+            Documents.SurfaceItem(contacts, "ParentSurfaceItemId=" + customer, "Contact_Details_Email=not an address");
+            Documents.SurfaceItem(contacts, "ParentSurfaceItemId=" + customer, "Contact_Details_Email=sam@acme.co.za");
+
+            oSales header = xSales.SetSalesCustomer(customer);
+
+            Assert.Equal(customer, header.surfaceItemId);
+            Assert.Equal("Acme ltd", header.name);
+            Assert.Equal("accounts@acme.co.za", header.email);
+            Assert.Equal("", header.vatNum);
+            Assert.Equal("1 Main Road~|~Cape Town", header.postalAddress);
+            Assert.Equal("ACME01", header.accountNo);
+            Assert.Equal("jane@acme.co.za;sam@acme.co.za", header.emailCC);
+        }
+
+        [Fact]
+        public void ContactHeaderFallsBackToAnyNameAndEmail()
+        {
+            WebHost.Start();
+            int contact = Documents.SurfaceItem(Fixtures.Unique(), "Contact_Details_FullName=JOHN SMITH", "Contact_Details_Email=john@acme.co.za", "Contact_Details_CustomerVATRegistered=4123456789");
+
+            oSales header = xSales.SetSalesContact(contact);
+
+            Assert.Equal("John smith", header.name);
+            Assert.Equal("john@acme.co.za", header.email);
+            Assert.Equal("4123456789", header.vatNum);
+            Assert.Equal("", header.emailCC);
         }
 
         [Fact]
