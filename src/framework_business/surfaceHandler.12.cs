@@ -27,8 +27,8 @@ namespace framework_business
                     si.isActive = true;
                     si.isDeleted = false;
                     si.dateCreated = DateTime.Now;
-                    si.recId = xData.SaveTyped("recId", typeof(oSurfaceItem), si, "pal_");
                     si.createdBy = handler.ReturnUser().recId;
+                    si.recId = xData.SaveTyped("recId", typeof(oSurfaceItem), si, "pal_");
 
                     if (si.recId > 0)
                     {

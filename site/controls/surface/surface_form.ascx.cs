@@ -1,0 +1,18 @@
+using System;
+using framework_business;
+using framework_library;
+
+public partial class controls_surface_surface_form : framework_business.ISurfaceBase
+{
+    public override void ReloadControl(oSurfaceItem _surfaceItem, bool isView, bool isNew, bool isPersisting = false)
+    {
+        //-- {PopulateFormCustomValues} --//
+    }
+
+    public override void SaveControl(bool finish, bool draft, Boolean closing)
+    {
+        oSurfaceItem _surfaceItem = base.SurfaceAppItem;
+        bool result = false;
+        //-- {SaveFormCustomValues} --//
+    }
+}
