@@ -49,7 +49,7 @@ namespace framework_business.tests
                     case pNums.FieldType.Decimal: data.surfaceFieldValueDecimal = (decimal)value.Value; break;
                     case pNums.FieldType.Date: data.surfaceFieldValueDate = (DateTime)value.Value; break;
                     case pNums.FieldType.Checkbox: data.surfaceFieldValueBool = (bool)value.Value; break;
-                    case pNums.FieldType.Picklist: data.surfaceFieldLookupID = (int)value.Value; break;
+                    case pNums.FieldType.Picklist when value.Value is int: data.surfaceFieldLookupID = (int)value.Value; break;
                     default: data.surfaceFieldValueChar = (string)value.Value; break;
                 }
                 xData.SaveTyped("recId", typeof(oSurfaceFieldData), data);

@@ -208,5 +208,78 @@ namespace framework_business.tests
             Assert.Contains("<asp:PlaceHolder runat=\"server\" ID=\"plctabA\" />", markup);
             Assert.Contains("<asp:PlaceHolder runat=\"server\" ID=\"plctabB\" />", markup);
         }
+
+        private static string ColumnType(oSurface surface, string column)
+        {
+            DataTable columns = xData.GetCustomTypedTable("SELECT DATA_TYPE FROM INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME = 'publ_" + surface.name + "' AND COLUMN_NAME = '" + column + "'");
+            return columns.Rows.Count == 0 ? null : columns.Rows[0][0].ToString();
+        }
+
+        [Fact]
+        public void EachFieldTypeGetsItsFormControlAndItsPublishedColumnType()
+        {
+            string root = StartSite();
+            oSurfaceField group;
+            oSurface surface = DemoSurface(out group);
+            Surfaces.Field(surface, pNums.FieldType.Decimal, "Main_Details_Height", group.recId, isGrid: true, set: f => f.isVerticalHeader = true);
+            Surfaces.Field(surface, pNums.FieldType.Time, "Main_Details_Arrival", group.recId);
+            Surfaces.Field(surface, pNums.FieldType.RadioButtonList, "Main_Details_Size", group.recId, set: f => f.lookupCategory = surface.recId);
+            Surfaces.Field(surface, pNums.FieldType.Caption, "Main_Details_Notes", group.recId);
+            Surfaces.Field(surface, pNums.FieldType.MultiPicklist, "Main_Details_Tags", group.recId, set: f => f.lookupCategory = surface.recId);
+            Surfaces.Field(surface, pNums.FieldType.CheckboxList, "Main_Details_Sports", group.recId, set: f => f.lookupCategory = surface.recId);
+            Surfaces.Field(surface, pNums.FieldType.Address, "Main_Details_Home", group.recId);
+            Surfaces.Field(surface, pNums.FieldType.Picklist, "Main_Details_Shade", group.recId, set: f => { f.isCustomSource = true; f.relationalObject = "pal_SurfaceLookup"; f.relationalFields = "display"; f.relationalValues = "recId"; });
+            Surfaces.Field(surface, pNums.FieldType.Grid, "Main_Details_Kids", group.recId, set: f => f.relationalSurface = "NoSuchSurface");
+
+            surfaceHandler.BuildSurfaceAppTemplate(surface, "~/controls/surface/surface.ascx", "~/controls/surface/");
+            surfaceHandler.PublishSurfaceApp(surface);
+
+            string form = Read(root, "controls/surface/" + surface.name + "_form.ascx");
+            foreach (string[] expected in new[] {
+                new[] { "<asp:TextBox ID=\"Main_Details_Name\"", "Main_Details_Name", "nvarchar" },
+                new[] { "<asp:TextBox ID=\"Main_Details_Age\"", "Main_Details_Age", "int" },
+                new[] { "palette-datepicker\" ID=\"Main_Details_Born\"", "Main_Details_Born", "datetime" },
+                new[] { "<asp:DropDownList ID=\"Main_Details_Colour\"", "Main_Details_Colour", "int" },
+                new[] { "<asp:CheckBox ID=\"Main_Details_Member\"", "Main_Details_Member", "bit" },
+                new[] { "<asp:TextBox ID=\"Main_Details_Height\"", "Main_Details_Height", "decimal" },
+                new[] { "palette-clockpicker\" ID=\"Main_Details_Arrival\"", "Main_Details_Arrival", "datetime" },
+                new[] { "<asp:RadioButtonList ID=\"Main_Details_Size\"", "Main_Details_Size", "int" },
+                new[] { "<asp:TextBox ID=\"Main_Details_Notes\"", "Main_Details_Notes", "nvarchar" },
+                new[] { "<asp:ListBox SelectionMode=\"Multiple\" ID=\"Main_Details_Tags\"", "Main_Details_Tags", "nvarchar" },
+                new[] { "<asp:Panel ID=\"Main_Details_Sports\"", "Main_Details_Sports", "nvarchar" },
+                new[] { "<asp:TextBox ID=\"Main_Details_Home1\"", "Main_Details_Home", "nvarchar" },
+                new[] { "<asp:DropDownList ID=\"Main_Details_Shade\"", "Main_Details_Shade", "nvarchar" },
+                new[] { "id=\"divMain_Details_Kids\"", "Main_Details_Kids", null },
+                new[] { "id=\"togMain_Details\"", "Main_Details", null } })
+            {
+                Assert.Contains(expected[0], form);
+                Assert.Equal(expected[2], ColumnType(surface, expected[1]));
+            }
+            Assert.Contains("id=\"thMain_Details_Height\" runat=\"server\" style='height:", Read(root, "controls/surface/" + surface.name + "_grid.ascx"));
+            Assert.Contains("<div class='hgs_rotate'", Read(root, "controls/surface/" + surface.name + "_grid.ascx"));
+        }
+
+        [Fact]
+        public void PublishingCreatesTheTableOnceThenOnlyAddsColumns()
+        {
+            string root = StartSite();
+            oSurfaceField group;
+            oSurface surface = DemoSurface(out group);
+            oSurfaceField tags = Surfaces.Field(surface, pNums.FieldType.MultiPicklist, "Main_Details_Tags", group.recId, set: f => f.lookupCategory = surface.recId);
+            oSurfaceField shade = Surfaces.Field(surface, pNums.FieldType.Picklist, "Main_Details_Shade", group.recId, set: f => { f.isCustomSource = true; f.relationalObject = "pal_SurfaceLookup"; f.relationalFields = "display"; f.relationalValues = "recId"; });
+            int red = Surfaces.Lookup(surface.recId, "Red"), blue = Surfaces.Lookup(surface.recId, "Blue");
+            int item = Surfaces.Item(surface, new Dictionary<oSurfaceField, object> { { Field(surface, "Main_Details_Name"), "Zed" }, { tags, red + "," + blue }, { shade, blue.ToString() } });
+            surfaceHandler.BuildSurfaceAppTemplate(surface, "~/controls/surface/surface.ascx", "~/controls/surface/");
+            Assert.True(surfaceHandler.PublishSurfaceApp(surface));
+            Surfaces.Field(surface, pNums.FieldType.Number, "Main_Details_Shoe", group.recId);
+
+            Assert.True(surfaceHandler.PublishSurfaceApp(surface, true));
+
+            Assert.Equal("int", ColumnType(surface, "Main_Details_Shoe"));
+            DataTable rows = xData.GetCustomTypedTable("SELECT itemID, Main_Details_Tags, Main_Details_Shade FROM publ_" + surface.name);
+            Assert.Equal(item + "|" + red + "," + blue + "|" + blue, string.Join("|", rows.Rows.Cast<DataRow>().Single().ItemArray));
+            Assert.Equal(3, Directory.GetFiles(Path.Combine(root, "controls/surface_custom_backup"), surface.name + "_*.ascx.cs.exclude").Length);
+            Assert.Contains("public int Main_Details_Shoe", File.ReadAllText(Path.Combine(root, "App_Code/objects/o" + surface.name + ".cs")));
+        }
     }
 }

@@ -62,6 +62,21 @@ DO $$ BEGIN
     COMMUTATOR = OPERATOR(public.<>), NEGATOR = OPERATOR(public.=));
 EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 
+-- integer = text (either way round), as SQL Server converts the text to int: "recId IN (SELECT
+-- splitdata FROM dbo.SplitString(...))", "recId = [text column]". '' counts as 0; text that is no
+-- whole number matches nothing.
+CREATE OR REPLACE FUNCTION public.ss_int_eq_text(integer, text) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT
+  AS $$ SELECT CASE WHEN btrim($2) ~ '^[-+]?[0-9]{1,10}$' THEN $1::bigint OPERATOR(pg_catalog.=) btrim($2)::bigint
+                    WHEN btrim($2) OPERATOR(pg_catalog.=) '' THEN $1 OPERATOR(pg_catalog.=) 0 ELSE false END $$;
+CREATE OR REPLACE FUNCTION public.ss_text_eq_int(text, integer) RETURNS boolean LANGUAGE sql IMMUTABLE STRICT
+  AS $$ SELECT public.ss_int_eq_text($2, $1) $$;
+DO $$ BEGIN
+  CREATE OPERATOR public.= (LEFTARG = integer, RIGHTARG = text, FUNCTION = public.ss_int_eq_text, COMMUTATOR = OPERATOR(public.=));
+EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+DO $$ BEGIN
+  CREATE OPERATOR public.= (LEFTARG = text, RIGHTARG = integer, FUNCTION = public.ss_text_eq_int, COMMUTATOR = OPERATOR(public.=));
+EXCEPTION WHEN duplicate_function THEN NULL; END $$;
+
 -- Implicit conversions SQL Server makes when storing a value: 1/0 into a bit column, a bit into an
 -- int column, text into number/date/bit columns.
 UPDATE pg_catalog.pg_cast SET castcontext = 'a'
@@ -128,11 +143,11 @@ EXCEPTION WHEN object_not_in_prerequisite_state THEN
 END $$;
 
 -- OBJECT_ID('name'): an id for a table or view of that name (brackets and dbo. allowed), else NULL.
+-- (Looked up by its oid, so that a call per row of sys.columns stays cheap.)
 CREATE OR REPLACE FUNCTION public.object_id(text, text DEFAULT NULL) RETURNS integer LANGUAGE sql STABLE AS $$
-  SELECT c.oid::integer FROM pg_catalog.pg_class c JOIN pg_catalog.pg_namespace n ON n.oid = c.relnamespace
-   WHERE n.nspname = 'public' AND c.relkind IN ('r', 'v', 'p', 'm')
-     AND c.relname::text = regexp_replace(replace(replace($1, '[', ''), ']', ''), '^(dbo|public)\.', '', 'i')
-   LIMIT 1 $$;
+  SELECT c.oid::integer FROM pg_catalog.pg_class c
+   WHERE c.oid = to_regclass('public.' || quote_ident(lower(regexp_replace(replace(replace($1, '[', ''), ']', ''), '^(dbo|public)\.', '', 'i'))))
+     AND c.relkind IN ('r', 'v', 'p', 'm') $$;
 
 -- A column's name as SQL Server spelled it: PostgreSQL folds names to lower case and cuts them at
 -- 63 bytes, so the spelling is kept as the column's comment (the stand-in writes one for the tables
