@@ -320,9 +320,9 @@ BEGIN
         outs := outs || format('p.%I AS %I, ', lower(col.name), col.name);
         srch := srch || format(', p.%I', lower(col.name));
     END LOOP;
-    inner_sql := format('SELECT %spubl.itemid, publ.recid, publ.surfaceid, publ.isactive FROM %I publ'
-                        ' LEFT JOIN pal_SurfaceItem si ON si.recId = publ.itemid'
-                        ' WHERE publ.surfaceid = %s AND publ.isactive AND (%s = 0 OR si.userLink = %s)%s%s',
+    inner_sql := format('SELECT %spubl.itemid, publ.recid, publ.surfaceid, publ.isactive'
+                        ' FROM (SELECT t.*, si.userLink AS ss_userlink FROM %I t LEFT JOIN pal_SurfaceItem si ON si.recId = t.itemid) publ'
+                        ' WHERE publ.surfaceid = %s AND publ.isactive AND (%s = 0 OR publ.ss_userlink = %s)%s%s',
                         ins, tbl, p_surface, coalesce(p_userlink, 0), coalesce(p_userlink, 0), coalesce(p_where, ''), ss_filter(p_filter));
     outer_list := outs || 'p.itemid AS "itemID", p.recid AS "recId", p.surfaceid AS "surfaceId", p.isactive AS "isActive"';
     search_expr := 'concat_ws('' ''' || srch || ')';
@@ -392,7 +392,8 @@ DECLARE
     c  refcursor;
 BEGIN
     pv := ss_published(surfaceid, cols, '', 0, format(' AND publ.parentsurfaceitemid = %s', coalesce(parentsurfaceitemid, 0)));
-    IF pv.inner_sql IS NULL THEN
+    IF pv.inner_sql IS NULL OR NOT EXISTS (SELECT 1 FROM pg_catalog.pg_attribute a WHERE a.attrelid = format('public.%I', ss_surface_table(surfaceid, 'publ_'))::regclass
+                                              AND a.attname = 'parentsurfaceitemid' AND NOT a.attisdropped) THEN
         RETURN ss_empty();
     END IF;
     OPEN c FOR EXECUTE format('SELECT %s FROM (%s) p%s LIMIT $1', pv.outer_list, pv.inner_sql, ss_order(orderby, 'p.itemid'))
@@ -538,7 +539,8 @@ END $$;
 -- Active query-table rows of the surface (of one user when UserLink is given) that pass the
 -- filter and the search.
 CREATE OR REPLACE FUNCTION ss_query_where(p_table text, p_search_expr text, p_filter text) RETURNS text LANGUAGE sql IMMUTABLE AS $$
-    SELECT format(' FROM %I q LEFT JOIN pal_SurfaceItem si ON si.recId = q.itemid WHERE q.isactive AND ($1 = 0 OR si.userLink = $1)'
+    SELECT format(' FROM (SELECT t.*, si.userLink AS ss_userlink FROM %I t LEFT JOIN pal_SurfaceItem si ON si.recId = t.itemid) q'
+                  ' WHERE q.isactive AND ($1 = 0 OR q.ss_userlink = $1)'
                   ' AND ($2 = '''' OR %s ILIKE ''%%'' || $2 || ''%%'')%s', p_table, p_search_expr, ss_filter(p_filter)) $$;
 
 CREATE OR REPLACE FUNCTION sp_GetSurfaceQueryDataCount(surfaceid integer, userlink integer DEFAULT 0, filter text DEFAULT '', search text DEFAULT '')
