@@ -96,6 +96,15 @@ CREATE OR REPLACE FUNCTION ss_children(p_parent integer) RETURNS TABLE (item int
 CREATE OR REPLACE FUNCTION ss_number(p text) RETURNS numeric LANGUAGE sql IMMUTABLE AS $$
     SELECT CASE WHEN btrim(p) ~ '^[-+]?[0-9]*\.?[0-9]+$' THEN btrim(p)::numeric END $$;
 
+-- The column of a field in its surface's query table: its lower-case name, cut at 63 bytes as
+-- PostgreSQL cuts names. Of two fields whose names would be cut alike, the one whose name sorts
+-- later gets the first 54 bytes and 8 hex digits of the name's md5 instead (ss_colname reads it back).
+CREATE OR REPLACE FUNCTION ss_ident(p_surface integer, p_name text) RETURNS text LANGUAGE sql STABLE AS $$
+    SELECT CASE WHEN length(p_name) > 63 AND EXISTS (SELECT 1 FROM pal_SurfaceField sf WHERE sf.surfaceId = p_surface AND sf.isActive
+                        AND left(lower(sf.surfaceFieldName), 63) OPERATOR(pg_catalog.=) left(lower(p_name), 63)
+                        AND lower(sf.surfaceFieldName) OPERATOR(pg_catalog.<) lower(p_name))
+                THEN left(lower(p_name), 54) || '_' || left(md5(lower(p_name)), 8) ELSE left(lower(p_name), 63) END $$;
+
 -- The unpublished items of a surface pivoted into one row per item: inner_sql has the key columns
 -- itemid, surfaceid, isactive, userlink and one lower-case column per field (fields of types that
 -- hold a value: not Tab, Group, Grid, HeaderGroup, Placeholder); outer_list names them back
@@ -121,9 +130,9 @@ BEGIN
              ORDER BY seq, recId LOOP
         cols := cols || format(', max(CASE WHEN d.surfaceFieldID = %s THEN %s END) AS %I', f.recId,
                                CASE WHEN lower(f.fname) = 'parentsurfaceitemid' THEN 'd.surfaceFieldValueNum' ELSE ss_field_display(f.ftype) END,
-                               lower(f.fname));
-        outs := outs || format(', p.%I AS %I', lower(f.fname), f.fname);
-        srch := srch || format(', p.%I', lower(f.fname));
+                               ss_ident(p_surface, f.fname));
+        outs := outs || format(', p.%I AS %I', ss_ident(p_surface, f.fname), f.fname);
+        srch := srch || format(', p.%I', ss_ident(p_surface, f.fname));
         names := names || f.fname;
     END LOOP;
     inner_sql := format('SELECT si.recId AS itemid, si.surfaceId AS surfaceid, si.isActive AS isactive, si.userLink AS userlink%s'
@@ -158,7 +167,7 @@ LANGUAGE sql STABLE AS $$
      WHERE a.attrelid = format('public.%I', p_table)::regclass AND a.attnum > 0 AND NOT a.attisdropped
        AND (p_mode <> 'grid' OR a.attname::text IN ('itemid', 'surfaceid', 'isactive', 'parentsurfaceitemid')
             OR EXISTS (SELECT 1 FROM pal_SurfaceField sf WHERE sf.surfaceId = p_surface AND sf.isGrid AND sf.isActive
-                          AND left(lower(sf.surfaceFieldName), 63) OPERATOR(pg_catalog.=) a.attname::text)) $$;
+                          AND ss_ident(p_surface, sf.surfaceFieldName) OPERATOR(pg_catalog.=) a.attname::text)) $$;
 
 -- An empty result for a call about a surface that has no data (unknown id, no table).
 CREATE OR REPLACE FUNCTION ss_empty() RETURNS refcursor LANGUAGE plpgsql AS $$
@@ -422,8 +431,8 @@ BEGIN
     pv := ss_surface_pivot(surfaceid);
     FOREACH f IN ARRAY pv.names LOOP
         IF lower(f) <> 'parentsurfaceitemid' THEN
-            defs := defs || format(', %I text', lower(f));
-            cols := cols || format(', p.%I', lower(f));
+            defs := defs || format(', %I text', ss_ident(surfaceid, f));
+            cols := cols || format(', p.%I', ss_ident(surfaceid, f));
         END IF;
     END LOOP;
     EXECUTE format('DROP TABLE IF EXISTS %I', tbl);
@@ -432,7 +441,7 @@ BEGIN
                    ' COMMENT ON COLUMN %1$I.isactive IS ''isActive''; COMMENT ON COLUMN %1$I.parentsurfaceitemid IS ''ParentSurfaceItemId''', tbl);
     FOREACH f IN ARRAY pv.names LOOP
         IF lower(f) <> 'parentsurfaceitemid' THEN
-            EXECUTE format('COMMENT ON COLUMN %I.%I IS %L', tbl, lower(f), f);
+            EXECUTE format('COMMENT ON COLUMN %I.%I IS %L', tbl, ss_ident(surfaceid, f), f);
         END IF;
     END LOOP;
     EXECUTE format('INSERT INTO %I SELECT p.itemid, p.surfaceid, p.isactive, %s%s FROM (%s) p', tbl,
@@ -458,9 +467,9 @@ BEGIN
     pv := ss_surface_pivot(surfaceid);
     FOREACH f IN ARRAY pv.names LOOP
         IF EXISTS (SELECT 1 FROM pg_catalog.pg_attribute a WHERE a.attrelid = format('public.%I', tbl)::regclass
-                      AND a.attname::text OPERATOR(pg_catalog.=) left(lower(f), 63) AND NOT a.attisdropped) THEN
-            ins := ins || format(', %I', lower(f));
-            sel := sel || format(', p.%I', lower(f));
+                      AND a.attname::text OPERATOR(pg_catalog.=) ss_ident(surfaceid, f) AND NOT a.attisdropped) THEN
+            ins := ins || format(', %I', ss_ident(surfaceid, f));
+            sel := sel || format(', p.%I', ss_ident(surfaceid, f));
         END IF;
     END LOOP;
     EXECUTE format('DELETE FROM %I WHERE itemid = $1', tbl) USING itemid;
@@ -491,8 +500,8 @@ BEGIN
         RETURN;
     END IF;
     EXECUTE format('UPDATE %1$I q SET %2$I = r.rnk FROM (SELECT itemid, rank() OVER (%4$s ORDER BY ss_number(%3$I) DESC NULLS LAST)::text AS rnk FROM %1$I) r'
-                   ' WHERE q.itemid = r.itemid', tbl, lower(rankfieldname), lower(source),
-                   CASE WHEN coalesce(btrim(rankfieldgroupby), '') = '' THEN '' ELSE format('PARTITION BY %I', lower(btrim(rankfieldgroupby))) END);
+                   ' WHERE q.itemid = r.itemid', tbl, ss_ident(surfaceid, rankfieldname), ss_ident(surfaceid, source),
+                   CASE WHEN coalesce(btrim(rankfieldgroupby), '') = '' THEN '' ELSE format('PARTITION BY %I', ss_ident(surfaceid, btrim(rankfieldgroupby))) END);
 END $$;
 
 -- Sets a Label field of an item to a text (its pal_SurfaceFieldData row made when missing).
@@ -640,7 +649,7 @@ BEGIN
     END IF;
     FOR r IN SELECT a.attname::text AS col, ss_colname(a.attrelid, a.attnum, a.attname) AS spelling,
                     EXISTS (SELECT 1 FROM pal_SurfaceField sf WHERE sf.surfaceId = surfaceid AND sf.surfaceFieldTypeId IN (4, 5, 14)
-                               AND left(lower(sf.surfaceFieldName), 63) OPERATOR(pg_catalog.=) a.attname::text) AS isnumber
+                               AND ss_ident(surfaceid, sf.surfaceFieldName) OPERATOR(pg_catalog.=) a.attname::text) AS isnumber
                FROM pg_catalog.pg_attribute a
               WHERE a.attrelid = format('public.%I', tbl)::regclass AND a.attnum > 0 AND NOT a.attisdropped
                 AND a.attname::text NOT IN ('itemid', 'surfaceid', 'isactive', 'parentsurfaceitemid')

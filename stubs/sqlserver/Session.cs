@@ -458,7 +458,7 @@ namespace SqlServerStandIn
                 string orig;
                 if (res.Names != null && res.Names.TryGetValue(n, out orig)) n = orig;
                 else if (c.TableOID != 0 && c.ColumnAttributeNumber > 0 && TableSpellings(c.TableOID).TryGetValue(c.ColumnAttributeNumber.Value, out orig)
-                    && Cut63(orig.ToLowerInvariant()) == n) n = orig;
+                    && (Cut63(orig.ToLowerInvariant()) == n || Cut63(orig) == n)) n = orig;
                 if (n == "?column?") n = "";
                 cols.Add(ColumnFor(c, n));
             }
@@ -521,8 +521,9 @@ namespace SqlServerStandIn
             return Convert.ToString(v, CultureInfo.InvariantCulture);
         }
 
-        // PostgreSQL folds unquoted names to lower case and cuts them at 63 bytes; give result columns
-        // back the spelling the statement used, else the one kept in the column's comment.
+        // PostgreSQL folds unquoted names to lower case and cuts them at 63 bytes (a quoted alias keeps
+        // its case but is cut too); give result columns back the spelling the statement used, else the
+        // one kept in the column's comment.
         static Dictionary<string, string> NameCase(List<Tok> toks)
         {
             var d = new Dictionary<string, string>();

@@ -151,11 +151,13 @@ CREATE OR REPLACE FUNCTION public.object_id(text, text DEFAULT NULL) RETURNS int
 
 -- A column's name as SQL Server spelled it: PostgreSQL folds names to lower case and cuts them at
 -- 63 bytes, so the spelling is kept as the column's comment (the stand-in writes one for the tables
--- it creates; db/ files may too). A comment counts only when it folds to the column's name.
+-- it creates; db/ files may too). A comment counts only when it folds to the column's name, or to
+-- the name a surface query table gives the later of two names cut alike (db/10_surface.sql ss_ident).
 CREATE OR REPLACE FUNCTION public.ss_colname(oid, smallint, name) RETURNS text LANGUAGE sql STABLE AS $$
   SELECT coalesce((SELECT d.description FROM pg_catalog.pg_description d
                     WHERE d.classoid = 'pg_catalog.pg_class'::regclass AND d.objoid = $1 AND d.objsubid = $2
-                      AND left(lower(d.description), 63) OPERATOR(pg_catalog.=) $3::text), $3::text) $$;
+                      AND (left(lower(d.description), 63) OPERATOR(pg_catalog.=) $3::text
+                           OR (left(lower(d.description), 54) || '_' || left(md5(lower(d.description)), 8)) OPERATOR(pg_catalog.=) $3::text)), $3::text) $$;
 
 -- sys.columns / sys.tables / sys.objects, enough for "IF NOT EXISTS (SELECT * FROM sys.columns ...)".
 CREATE SCHEMA IF NOT EXISTS sys;
