@@ -167,7 +167,7 @@ namespace framework_business
                 {
                     string OtherCare = "<br/>" + count + ". ";
                     OtherCare += string.Format("{0}, ", dr["PartCDetailsofPrimaryCaregivers_PrimaryCareGivers_RelationshiptoApplicant"]);
-                    OtherCare += string.Format("{0}, ", dr["PartCDetailsofPrimaryCaregivers_Other_Age"]);
+                    OtherCare += string.Format("{0}", dr["PartCDetailsofPrimaryCaregivers_Other_Age"]);
                     if (dr["PartCDetailsofPrimaryCaregivers_OtherDetailsforPrimaryCaregiver_HighestEducationalQualification"].ToString() != "")
                         OtherCare += string.Format(", {0}", dr["PartCDetailsofPrimaryCaregivers_OtherDetailsforPrimaryCaregiver_HighestEducationalQualification"]);
                     if (dr["PartCDetailsofPrimaryCaregivers_PrimaryCareGivers_EmploymentStatus"].ToString() != "")
@@ -188,7 +188,7 @@ namespace framework_business
                 {
                     string OtherFamily = "<br/>" + count + ". ";
                     OtherFamily += string.Format("{0}, ", dr["HouseholdFamilyMemberDetails_DetailsofOtherHouseholdFamilyMembers_RelationshiptoApplicant"]);
-                    OtherFamily += string.Format("{0}, ", dr["HouseholdFamilyMemberDetails_Other_Age"]);
+                    OtherFamily += string.Format("{0}", dr["HouseholdFamilyMemberDetails_Other_Age"]);
                     if (dr["HouseholdFamilyMemberDetails_Other_HighestEducationalQualification"].ToString() != "")
                         OtherFamily += string.Format(", {0}", dr["HouseholdFamilyMemberDetails_Other_HighestEducationalQualification"]);
                     if (dr["HouseholdFamilyMemberDetails_Other_EmploymentType"].ToString() != "")
