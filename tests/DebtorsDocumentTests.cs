@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Configuration;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net.Configuration;
 using System.Web;
 using Xunit;
 
@@ -68,22 +65,11 @@ namespace framework_business.tests
             xData.SaveTyped("recId", typeof(oAccount), line);
         }
 
-        private static string PdfText(string file)
-        {
-            ProcessStartInfo start = new ProcessStartInfo("pdftotext", "-layout \"" + file + "\" -") { UseShellExecute = false, RedirectStandardOutput = true };
-            using (Process process = Process.Start(start))
-            {
-                string text = process.StandardOutput.ReadToEnd();
-                process.WaitForExit();
-                return text;
-            }
-        }
-
         private static string Statement(oAccount patient, int balforward, DateTime statementDate, bool fromZero = false, bool invoicesOnly = false)
         {
             string path = "", file = "";
             Assert.True(xDebtors.CreateStatement(patient, "https://practice.test", "", balforward, false, 0, fromZero, statementDate, false, NoDate, NoDate, ref path, ref file, invoicesOnly));
-            return PdfText(path + file);
+            return Documents.Layout(path + file);
         }
 
         /// <summary>
@@ -102,8 +88,7 @@ namespace framework_business.tests
         /// </summary>
         private static string Mail(string address)
         {
-            SmtpSection smtp = (SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp");
-            return new DirectoryInfo(smtp.SpecifiedPickupDirectory.PickupDirectoryLocation).GetFiles("*.eml").OrderByDescending(f => f.LastWriteTimeUtc)
+            return new DirectoryInfo(Documents.MailFolder).GetFiles("*.eml").OrderByDescending(f => f.LastWriteTimeUtc)
                 .Select(f => File.ReadAllText(f.FullName)).First(m => m.Split('\n').Any(l => l.StartsWith("To:") && l.Contains(address)));
         }
 
@@ -191,7 +176,7 @@ namespace framework_business.tests
             string path = "", file = "";
 
             Assert.True(xDebtors.CreateStatementIndividualInvoices(patient, "https://practice.test", "", 0, false, 0, false, new DateTime(2024, 3, 31), false, NoDate, NoDate, ref path, ref file));
-            string[] pages = PdfText(path + file).Split('\f').Where(p => p.Trim() != "").ToArray();
+            string[] pages = Documents.Layout(path + file).Split('\f').Where(p => p.Trim() != "").ToArray();
 
             Assert.Equal(2, pages.Length);
             Assert.Contains("Invoice INV25" + first.ToString("000000"), pages[0]);

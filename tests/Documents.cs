@@ -1,8 +1,10 @@
 using System;
 using System.Collections;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net.Configuration;
 using System.Text.RegularExpressions;
 
 namespace framework_business.tests
@@ -13,7 +15,7 @@ namespace framework_business.tests
     /// </summary>
     public static class Documents
     {
-        public const string MailFolder = "/tmp/fb-services/mail";
+        public static readonly string MailFolder = ((SmtpSection)ConfigurationManager.GetSection("system.net/mailSettings/smtp")).SpecifiedPickupDirectory.PickupDirectoryLocation;
 
         /// <summary>
         /// Makes sure the template of this type and name holds this content.
@@ -56,12 +58,20 @@ namespace framework_business.tests
         /// </summary>
         public static string Text(string pdf)
         {
+            return Regex.Replace(Layout(pdf), @"\s+", " ");
+        }
+
+        /// <summary>
+        /// The PDF's text as laid out on its pages (pages end with a form feed).
+        /// </summary>
+        public static string Layout(string pdf)
+        {
             ProcessStartInfo start = new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true };
             using (Process process = Process.Start(start))
             {
                 string text = process.StandardOutput.ReadToEnd();
                 process.WaitForExit();
-                return Regex.Replace(text, @"\s+", " ");
+                return text;
             }
         }
 
