@@ -140,7 +140,7 @@ BEGIN
                         ' LEFT JOIN pal_SurfaceLookup l ON l.recId = d.surfaceFieldLookupID'
                         ' WHERE si.surfaceId = %s AND NOT coalesce(si.isDeleted, false) GROUP BY si.recId', cols, p_surface);
     outer_list := 'p.itemid AS "itemID", p.itemid AS "recId", p.surfaceid AS "surfaceId", p.isactive AS "isActive"' || outs;
-    search_expr := 'concat_ws('' ''' || srch || ')';
+    search_expr := 'concat_ws('' '', NULL::text' || srch || ')';
 END $$;
 
 -- The table of a surface with a prefix (qt_ or publ_), as PostgreSQL names it; NULL when the
@@ -161,7 +161,7 @@ LANGUAGE sql STABLE AS $$
                                   THEN 'CASE WHEN q.%1$I ~ ''^-?0+(\.0+)?$'' THEN '''' ELSE q.%1$I END AS %2$I'
                                   ELSE 'q.%1$I AS %2$I' END,
                              a.attname, ss_colname(a.attrelid, a.attnum, a.attname)), ', ' ORDER BY a.attnum),
-           'concat_ws('' ''' || coalesce(string_agg(format(', q.%I', a.attname), '' ORDER BY a.attnum) FILTER (WHERE t.typname = 'text'), '') || ')'
+           'concat_ws('' '', NULL::text' || coalesce(string_agg(format(', q.%I', a.attname), '' ORDER BY a.attnum) FILTER (WHERE t.typname = 'text'), '') || ')'
       FROM pg_catalog.pg_attribute a
       JOIN pg_catalog.pg_type t ON t.oid = a.atttypid
      WHERE a.attrelid = format('public.%I', p_table)::regclass AND a.attnum > 0 AND NOT a.attisdropped
@@ -334,7 +334,7 @@ BEGIN
                         ' WHERE publ.surfaceid = %s AND publ.isactive AND (%s = 0 OR publ.ss_userlink = %s)%s%s',
                         ins, tbl, p_surface, coalesce(p_userlink, 0), coalesce(p_userlink, 0), coalesce(p_where, ''), ss_filter(p_filter));
     outer_list := outs || 'p.itemid AS "itemID", p.recid AS "recId", p.surfaceid AS "surfaceId", p.isactive AS "isActive"';
-    search_expr := 'concat_ws('' ''' || srch || ')';
+    search_expr := 'concat_ws('' '', NULL::text' || srch || ')';
 END $$;
 
 CREATE OR REPLACE FUNCTION ss_published_count(p_surface integer, p_userlink integer, p_filter text, p_search text, p_cols text)

@@ -288,6 +288,25 @@ namespace framework_business.tests
         }
 
         [Fact]
+        public void AnAccountWithNoEmailIsNotSentAStatement()
+        {
+            WebHost.Start();
+            Fixtures.Setup();
+            Templates();
+            oAccount patient = Patient(Fixtures.Unique());
+            patient.email = "";
+            Line(patient, Practice(), new DateTime(2024, 3, 5), "TI", 250);
+            int mails = Directory.GetFiles(Documents.MailFolder, "*.eml").Length;
+            bool toPatient, toPractice, toMedicalAid;
+
+            Assert.False(xDebtors.EmailAccountStatement(patient, "office@practice.test", "", "admin@practice.test", "https://practice.test", "",
+                0, false, 0, false, 7, new DateTime(2024, 3, 31), false, NoDate, NoDate, "", true, false, false, out toPatient, out toPractice, out toMedicalAid, "notes"));
+            Assert.False(toPatient);
+            Assert.Equal(mails, Directory.GetFiles(Documents.MailFolder, "*.eml").Length);
+            Assert.Empty(xData.GetTypedByCriteriaSpecific("recId", typeof(oNote), "entityId", patient.surfaceItemId.ToString()));
+        }
+
+        [Fact]
         public void AccountHeaderFromThePatientItem()
         {
             WebHost.Start();

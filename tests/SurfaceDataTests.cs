@@ -154,5 +154,24 @@ namespace framework_business.tests
             Assert.Equal(0, xData.GetSurfaceQueryItemData(Unknown, second).Rows.Count);
             Assert.Equal(0, xData.GetSurfaceQueryDataCount(Unknown, 0, ""));
         }
+
+        [Fact]
+        public void ASurfaceWithNoValueFieldsGivesItsItemsAndAnUnknownOneEmptyPages()
+        {
+            WebHost.Start();
+            oSurface surface = Surfaces.Make("Tabs");
+            Surfaces.Field(surface, pNums.FieldType.Tab, "Main");
+            int item = Surfaces.Item(surface, new Dictionary<oSurfaceField, object>());
+            xData.RunCustomQuery("CREATE TABLE [dbo].[publ_" + surface.name + "] ([itemID] int NOT NULL, [isActive] bit NULL, [surfaceId] int NOT NULL, [recId] int IDENTITY(1,1) NOT NULL)");
+            xData.RunCustomQuery("INSERT INTO publ_" + surface.name + " (itemID, isActive, surfaceId) VALUES (" + item + ", 1, " + surface.recId + ")");
+            List<oDynamicParam> parameters = new List<oDynamicParam> { new oDynamicParam { paramDisplayName = "SurfaceID", paramObject = surface.recId }, new oDynamicParam { paramDisplayName = "UserLink", paramObject = 0 }, new oDynamicParam { paramDisplayName = "UserId", paramObject = 216 } };
+
+            Assert.Equal(new[] { item }, xData.GetSurfaceDataPaged(surface.recId, 0, 10, "", "", 0).Rows.Cast<DataRow>().Select(r => (int)r["itemID"]));
+            Assert.Equal(0, xData.GetSurfaceDataPaged(Unknown, 0, 10, "", "x", 0).Rows.Count);
+            Assert.Equal(new[] { item }, xData.GetPublishedSurfaceDataPaged(surface.recId, 0, 10, "", "", 0).Rows.Cast<DataRow>().Select(r => (int)r["itemID"]));
+            Assert.Equal(0, xData.GetPublishedSurfaceDataCount(surface.recId, 0, "x"));
+            Assert.True(xData.ExecuteProc("sp_CreateSurfaceQueryTable", parameters));
+            Assert.Equal(1, xData.GetSurfaceQueryDataCount(surface.recId, 0, ""));
+        }
     }
 }

@@ -12,7 +12,7 @@ namespace framework_library
     public static class communication
     {
         /// <summary>
-        /// Returns false, after logging, when the mail could not be handed to SMTP. The attachment
+        /// Returns false, after logging, when the mail has no recipient or could not be handed to SMTP. The attachment
         /// files are released before it returns.
         /// </summary>
         public static bool SendAnEmail(oEmail email, string fromDisplayName)
@@ -36,6 +36,9 @@ namespace framework_library
                     foreach (string file in email.Attachments)
                         message.Attachments.Add(new Attachment(file));
 
+                    // .NET Framework's SmtpClient refuses a message without a recipient; Mono's would write it.
+                    if (message.To.Count + message.CC.Count + message.Bcc.Count == 0)
+                        throw new InvalidOperationException("A recipient must be specified.");
                     client.Send(message);
                 }
                 return true;
