@@ -166,6 +166,46 @@ namespace framework_business.tests
         }
 
         [Fact]
+        public void AnImportedRowWithAnEmptyDateIsStoredWithSqlServersFirstDay()
+        {
+            StartSite();
+            Fixtures.Setup();
+            oSurfaceField group;
+            oSurface surface = DemoSurface(out group);
+            surfaceHandler.BuildSurfaceAppTemplate(surface, "~/controls/surface/surface.ascx", "~/controls/surface/");
+            surfaceHandler.PublishSurfaceApp(surface);
+            DataTable rows = new DataTable();
+            foreach (string column in new[] { "Name", "Born" })
+                rows.Columns.Add(column);
+            rows.Rows.Add("Ann", "2001-02-03");
+            rows.Rows.Add("Ben", "");
+            rows.Rows.Add("Cid", "1999-12-31");
+
+            Assert.True(surfaceHandler.ImportDataToSurfacePublished(rows, surface));
+
+            DataTable stored = xData.GetCustomTypedTable("SELECT Main_Details_Name, Main_Details_Born FROM publ_" + surface.name + " ORDER BY itemID");
+            Assert.Equal(new[] { "Ann|2001-02-03", "Ben|1900-01-01", "Cid|1999-12-31" }, stored.Rows.Cast<DataRow>().Select(r => r[0] + "|" + ((DateTime)r[1]).ToString("yyyy-MM-dd")));
+            Assert.Equal(3, xData.GetTypedByCriteriaSpecific("recId", typeof(oSurfaceItem), "surfaceId", surface.recId.ToString()).Count);
+        }
+
+        [Fact]
+        public void PublishingAChildSurfaceCopiesEveryRowOfItsQueryTable()
+        {
+            StartSite();
+            oSurface child = Surfaces.Make("Child");
+            oSurfaceField name = Surfaces.Field(child, pNums.FieldType.Text, "Kids_Details_Name", isGrid: true);
+            oSurfaceField parent = Surfaces.Field(child, pNums.FieldType.Number, "ParentSurfaceItemId");
+            int first = Surfaces.Item(child, new Dictionary<oSurfaceField, object> { { name, "Kim" }, { parent, 5 } });
+            int second = Surfaces.Item(child, new Dictionary<oSurfaceField, object> { { name, "Lee" }, { parent, 6 } });
+            surfaceHandler.BuildSurfaceAppTemplate(child, "~/controls/surface/surface.ascx", "~/controls/surface/");
+
+            Assert.True(surfaceHandler.PublishSurfaceApp(child));
+
+            DataTable rows = xData.GetCustomTypedTable("SELECT itemID, ParentSurfaceItemId, Kids_Details_Name FROM publ_" + child.name + " ORDER BY itemID");
+            Assert.Equal(new[] { first + "|5|Kim", second + "|6|Lee" }, rows.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)));
+        }
+
+        [Fact]
         public void FabricTrimAndZipDetailsAreUpsertedOnCategoryTypeAndQuality()
         {
             WebHost.Start();

@@ -152,7 +152,8 @@ namespace SqlServerStandIn
                 if (sb.Length > 0 && !glue) sb.Append(' ');
                 switch (t.Kind)
                 {
-                    case K.Str: sb.Append('\'').Append(t.Text.Replace("'", "''")).Append('\''); break;
+                    // '' as text: compat.sql's casts and int = text then read it as SQL Server does (0, 1900-01-01)
+                    case K.Str: sb.Append('\'').Append(t.Text.Replace("'", "''")).Append(t.Text == "" ? "'::text" : "'"); break;
                     case K.QIdent: sb.Append('"').Append(t.Text.ToLowerInvariant().Replace("\"", "\"\"")).Append('"'); break;
                     case K.Num:
                         if (t.Text.StartsWith("0x", StringComparison.OrdinalIgnoreCase)) sb.Append("'\\x").Append(t.Text.Substring(2)).Append("'::bytea");

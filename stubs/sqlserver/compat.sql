@@ -78,16 +78,26 @@ DO $$ BEGIN
 EXCEPTION WHEN duplicate_function THEN NULL; END $$;
 
 -- Implicit conversions SQL Server makes when storing a value: 1/0 into a bit column, a bit into an
--- int column, text into number/date/bit columns.
+-- int column, text into number/date/bit columns; an empty text is 0 as an int and 1900-01-01 as a
+-- datetime (the translator sends '' as text, so that these apply to it too).
 UPDATE pg_catalog.pg_cast SET castcontext = 'a'
  WHERE castcontext = 'e'
    AND ((castsource = 'integer'::regtype AND casttarget = 'boolean'::regtype)
      OR (castsource = 'boolean'::regtype AND casttarget = 'integer'::regtype));
+CREATE OR REPLACE FUNCTION public.ss_text_to_integer(text) RETURNS integer LANGUAGE sql IMMUTABLE STRICT
+  AS $$ SELECT CASE WHEN btrim($1) OPERATOR(pg_catalog.=) '' THEN 0 ELSE pg_catalog.int4in(pg_catalog.textout($1)) END $$;
+CREATE OR REPLACE FUNCTION public.ss_text_to_timestamp(text) RETURNS timestamp LANGUAGE sql IMMUTABLE STRICT
+  AS $$ SELECT CASE WHEN btrim($1) OPERATOR(pg_catalog.=) '' THEN '1900-01-01'::timestamp ELSE pg_catalog.timestamp_in(pg_catalog.textout($1), 0, -1) END $$;
 DO $$
 DECLARE s text; t text;
 BEGIN
   FOREACH s IN ARRAY ARRAY['text', 'character varying'] LOOP
     FOREACH t IN ARRAY ARRAY['integer', 'bigint', 'smallint', 'numeric', 'double precision', 'boolean', 'timestamp', 'date', 'uuid'] LOOP
+      IF t IN ('integer', 'timestamp') THEN
+        EXECUTE format('DROP CAST IF EXISTS (%s AS %s)', s, t);
+        EXECUTE format('CREATE CAST (%s AS %s) WITH FUNCTION public.ss_text_to_%s(text) AS ASSIGNMENT', s, t, t);
+        CONTINUE;
+      END IF;
       BEGIN
         EXECUTE format('CREATE CAST (%s AS %s) WITH INOUT AS ASSIGNMENT', s, t);
       EXCEPTION WHEN duplicate_object THEN NULL;
