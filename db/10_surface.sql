@@ -4,8 +4,9 @@
 -- with the callers' parameter names in lower case; the stand-in calls it by name. Safe to run again.
 --
 -- Field values are shown as text. Result columns that carry a field are named exactly as its
--- surfaceFieldName (quoted), since callers index them case-sensitively in places. Results with
--- columns decided at run time come back as a refcursor, which the stand-in fetches.
+-- surfaceFieldName (quoted; through ss_as when over 63 bytes), since callers index them
+-- case-sensitively in places. Results with columns decided at run time come back as a refcursor,
+-- which the stand-in fetches.
 -- Filter and OrderBy are T-SQL fragments of the callers: they are spliced in as written, with
 -- [bracketed] names turned into PostgreSQL's (see ss_fragment). Search is text the user typed,
 -- matched anywhere in the shown values. Query and published tables keep their columns in lower
@@ -131,7 +132,7 @@ BEGIN
         cols := cols || format(', max(CASE WHEN d.surfaceFieldID = %s THEN %s END) AS %I', f.recId,
                                CASE WHEN lower(f.fname) = 'parentsurfaceitemid' THEN 'd.surfaceFieldValueNum' ELSE ss_field_display(f.ftype) END,
                                ss_ident(p_surface, f.fname));
-        outs := outs || format(', p.%I AS %I', ss_ident(p_surface, f.fname), f.fname);
+        outs := outs || format(', p.%I AS %I', ss_ident(p_surface, f.fname), ss_as(f.fname));
         srch := srch || format(', p.%I', ss_ident(p_surface, f.fname));
         names := names || f.fname;
     END LOOP;
@@ -160,7 +161,7 @@ LANGUAGE sql STABLE AS $$
     SELECT string_agg(format(CASE WHEN p_mode = 'nozeroes' AND t.typname = 'text'
                                   THEN 'CASE WHEN q.%1$I ~ ''^-?0+(\.0+)?$'' THEN '''' ELSE q.%1$I END AS %2$I'
                                   ELSE 'q.%1$I AS %2$I' END,
-                             a.attname, ss_colname(a.attrelid, a.attnum, a.attname)), ', ' ORDER BY a.attnum),
+                             a.attname, ss_as(ss_colname(a.attrelid, a.attnum, a.attname))), ', ' ORDER BY a.attnum),
            'concat_ws('' '', NULL::text' || coalesce(string_agg(format(', q.%I', a.attname), '' ORDER BY a.attnum) FILTER (WHERE t.typname = 'text'), '') || ')'
       FROM pg_catalog.pg_attribute a
       JOIN pg_catalog.pg_type t ON t.oid = a.atttypid
@@ -326,7 +327,7 @@ BEGIN
     END IF;
     FOR col IN SELECT * FROM ss_cols(p_cols) LOOP
         ins := ins || format('%s AS %I, ', col.expr, lower(col.name));
-        outs := outs || format('p.%I AS %I, ', lower(col.name), col.name);
+        outs := outs || format('p.%I AS %I, ', lower(col.name), ss_as(col.name));
         srch := srch || format(', p.%I', lower(col.name));
     END LOOP;
     inner_sql := format('SELECT %spubl.itemid, publ.recid, publ.surfaceid, publ.isactive'
@@ -655,9 +656,9 @@ BEGIN
                 AND a.attname::text NOT IN ('itemid', 'surfaceid', 'isactive', 'parentsurfaceitemid')
               ORDER BY a.attnum LOOP
         IF r.isnumber THEN
-            sel := sel || format(', sum(ss_number(q.%I))::text AS %I', r.col, r.spelling);
+            sel := sel || format(', sum(ss_number(q.%I))::text AS %I', r.col, ss_as(r.spelling));
         ELSE
-            sel := sel || format(', q.%I AS %I', r.col, r.spelling);
+            sel := sel || format(', q.%I AS %I', r.col, ss_as(r.spelling));
             groups := groups || format(', q.%I', r.col);
         END IF;
     END LOOP;

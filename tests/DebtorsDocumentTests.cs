@@ -306,6 +306,8 @@ namespace framework_business.tests
             Assert.Empty(xData.GetTypedByCriteriaSpecific("recId", typeof(oNote), "entityId", patient.surfaceItemId.ToString()));
         }
 
+        private const string Holder = "PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_";
+
         [Fact]
         public void AccountHeaderFromThePatientItem()
         {
@@ -316,11 +318,12 @@ namespace framework_business.tests
             int surface = Surface("Patients" + Fixtures.Unique(), "PatientInformation_PatientDetails_DateofBirth", "PatientInformation_PatientDetails_PatientNumber",
                 "PatientInformation_PatientDetails_Title", "PatientInformation_PatientDetails_FirstNames", "PatientInformation_PatientDetails_Surname",
                 "PatientInformation_MedicalAidIfapplicable_MembershipNumber", "PatientInformation_MedicalAidIfapplicable_DependantCode",
-                "PatientInformation_MedicalAidIfapplicable_MedicalAidSchemeName");
+                "PatientInformation_MedicalAidIfapplicable_MedicalAidSchemeName", Holder + "Title", Holder + "FirstNames", Holder + "Surname", Holder + "EmailAddress", Holder + "PostalAddress");
             int item = Item(surface, "PatientInformation_PatientDetails_DateofBirth", "2011-07-14", "PatientInformation_PatientDetails_PatientNumber", "1207",
                 "PatientInformation_PatientDetails_Title", "miss", "PatientInformation_PatientDetails_FirstNames", "lindiwe", "PatientInformation_PatientDetails_Surname", "khumalo",
                 "PatientInformation_MedicalAidIfapplicable_MembershipNumber", "DH998877", "PatientInformation_MedicalAidIfapplicable_DependantCode", "02",
-                "PatientInformation_MedicalAidIfapplicable_MedicalAidSchemeName", scheme);
+                "PatientInformation_MedicalAidIfapplicable_MedicalAidSchemeName", scheme, Holder + "Title", "mrs", Holder + "FirstNames", "nomsa", Holder + "Surname", "KHUMALO",
+                Holder + "EmailAddress", "nomsa@home.test", Holder + "PostalAddress", "PO Box 12~Durban");
             int surnameOnly = Item(surface, "PatientInformation_PatientDetails_DateofBirth", "1980-01-02", "PatientInformation_PatientDetails_PatientNumber", "1208",
                 "PatientInformation_PatientDetails_Surname", "Mokoena");
 
@@ -333,6 +336,7 @@ namespace framework_business.tests
             Assert.Equal(new DateTime(2011, 7, 14), account.birthDate);
             Assert.Equal(1207, account.patientNumber);
             Assert.Equal("DH998877 02 " + scheme + " Discovery Health", account.medAidNumber + " " + account.patientCode + " " + account.medCode + " " + account.medAidName);
+            Assert.Equal("Mrs|N|Nomsa|Khumalo|nomsa@home.test|PO Box 12~Durban", string.Join("|", account.title, account.initials, account.name, account.surname, account.email, account.postalAddress));
             Assert.Equal("|Mokoena", withoutFirstNames.patientInitials + "|" + withoutFirstNames.patientSurname);
         }
 

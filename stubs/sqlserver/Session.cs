@@ -452,6 +452,7 @@ namespace SqlServerStandIn
         void SendResult(Result res)
         {
             var cols = new List<Col>();
+            Dictionary<string, string> aliases = null;
             foreach (var c in res.Schema)
             {
                 string n = c.ColumnName ?? "";
@@ -459,6 +460,7 @@ namespace SqlServerStandIn
                 if (res.Names != null && res.Names.TryGetValue(n, out orig)) n = orig;
                 else if (c.TableOID != 0 && c.ColumnAttributeNumber > 0 && TableSpellings(c.TableOID).TryGetValue(c.ColumnAttributeNumber.Value, out orig)
                     && (Cut63(orig.ToLowerInvariant()) == n || Cut63(orig) == n)) n = orig;
+                else if (System.Text.Encoding.UTF8.GetByteCount(n) == 63 && (aliases = aliases ?? AliasSpellings()).TryGetValue(n, out orig)) n = orig;
                 if (n == "?column?") n = "";
                 cols.Add(ColumnFor(c, n));
             }
@@ -523,7 +525,7 @@ namespace SqlServerStandIn
 
         // PostgreSQL folds unquoted names to lower case and cuts them at 63 bytes (a quoted alias keeps
         // its case but is cut too); give result columns back the spelling the statement used, else the
-        // one kept in the column's comment.
+        // one kept in the column's comment, else the one a procedure kept for its alias (ss_as).
         static Dictionary<string, string> NameCase(List<Tok> toks)
         {
             var d = new Dictionary<string, string>();
@@ -554,6 +556,15 @@ namespace SqlServerStandIn
                 using (var rd = cmd.ExecuteReader()) while (rd.Read()) d[rd.GetInt32(0)] = rd.GetString(1);
             }
             Spellings[table] = d;
+            return d;
+        }
+
+        // alias -> name of the result columns that a procedure named through compat.sql's ss_as
+        Dictionary<string, string> AliasSpellings()
+        {
+            var d = new Dictionary<string, string>();
+            using (var cmd = new NpgsqlCommand("SELECT key, value FROM jsonb_each_text(coalesce(nullif(current_setting('ss.spellings', true), ''), '{}')::jsonb)", pg, tx))
+            using (var rd = cmd.ExecuteReader()) while (rd.Read()) d[rd.GetString(0)] = rd.GetString(1);
             return d;
         }
 

@@ -169,6 +169,20 @@ CREATE OR REPLACE FUNCTION public.ss_colname(oid, smallint, name) RETURNS text L
                       AND (left(lower(d.description), 63) OPERATOR(pg_catalog.=) $3::text
                            OR (left(lower(d.description), 54) || '_' || left(md5(lower(d.description)), 8)) OPERATOR(pg_catalog.=) $3::text)), $3::text) $$;
 
+-- A result column's name of any length (SQL Server allows 128 characters): PostgreSQL cuts names at
+-- 63 bytes, so a longer one is named by its first 54 characters, '_' and 8 hex digits of its md5, and
+-- the session setting ss.spellings (alias -> name) gives the stand-in the whole name back.
+CREATE OR REPLACE FUNCTION public.ss_as(p_name text) RETURNS text LANGUAGE plpgsql VOLATILE AS $$
+DECLARE
+  alias text := left(p_name, 54) || '_' || left(md5(p_name), 8);
+BEGIN
+  IF octet_length(p_name) <= 63 THEN
+    RETURN p_name;
+  END IF;
+  PERFORM set_config('ss.spellings', (coalesce(nullif(current_setting('ss.spellings', true), ''), '{}')::jsonb || jsonb_build_object(alias, p_name))::text, false);
+  RETURN alias;
+END $$;
+
 -- sys.columns / sys.tables / sys.objects, enough for "IF NOT EXISTS (SELECT * FROM sys.columns ...)".
 CREATE SCHEMA IF NOT EXISTS sys;
 CREATE OR REPLACE VIEW sys.objects AS
