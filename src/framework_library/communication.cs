@@ -12,8 +12,8 @@ namespace framework_library
     public static class communication
     {
         /// <summary>
-        /// Returns false, after logging, when the mail has no recipient or could not be handed to SMTP. The attachment
-        /// files are released before it returns.
+        /// Returns false, after logging, when the mail has no recipient or could not be handed to
+        /// SMTP. The attachment files are released before it returns.
         /// </summary>
         public static bool SendAnEmail(oEmail email, string fromDisplayName)
         {
