@@ -22,8 +22,8 @@ namespace framework_business.tests
             if (active.Count > 0)
                 return (oSetup)active[0];
             oSetup setup = new oSetup { isActive = true, code = SetupCode, customer = "Test Practice", email = "office@test-practice.co.za", financialYearEnd = "February", vatRate = 15, vatRegistered = true, saleINVPrefix = "INV", saleQTEPrefix = "QTE", saleRCTPrefix = "RCT", saleCRNPrefix = "CRN" };
-            setup.recId = xData.SaveTyped("recId", typeof(oSetup), setup);
-            return setup;
+            xData.SaveTyped("recId", typeof(oSetup), setup);
+            return (oSetup)xData.GetTypedByCriteriaSpecific("recId", typeof(oSetup), "isActive", "1")[0];
         }
 
         /// <summary>
