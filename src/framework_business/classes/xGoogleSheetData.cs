@@ -71,7 +71,7 @@ namespace framework_business.classes
             }
             catch (Exception)
             {
-
+                throw;
             }
 
             return dataTable;
