@@ -44,8 +44,7 @@ namespace framework_business
                 // used in the "Missing:" validator message.
                 string controlLabel = bulkField.controlText != "" ? bulkField.controlText : bulkField.surfaceFieldDisplay;
                 // The stored integer type id is mapped onto the field-type enum. An id with no
-                // matching case emits no opening divs, yet the three closing divs below are still
-                // appended.
+                // matching case emits no markup at all, not even the three closing divs below.
                 switch ((pNums.FieldType)Enum.ToObject(typeof(pNums.FieldType), bulkField.surfaceFieldTypeId))
                 {
                     case pNums.FieldType.Number:
@@ -205,7 +204,7 @@ namespace framework_business
                         {
                             // The display text is written into the markup as it stands, so markup
                             // characters in a lookup entry flow straight into the generated page.
-                            fieldHtml.AppendLine("<asp:ListItem Value=\"" + setting.recId.ToString() + "\">" + setting.display + "</asp:ListItem>");
+                            fieldHtml.AppendLine("<asp:ListItem Value=\"" + setting.recId.ToString() + "\">" + HttpUtility.HtmlEncode(setting.display) + "</asp:ListItem>");
                         }
                         fieldHtml.AppendLine("</asp:DropDownList>");
                         if (bulkField.required && _surface.isDisableRequired == false)
@@ -239,6 +238,8 @@ namespace framework_business
                             fieldHtml.AppendLine(" ErrorMessage=\"Missing: " + controlLabel + "\" ></asp:RequiredFieldValidator>");
                         }
                         break;
+                    default:
+                        return responseText;
                 }
 
                 fieldHtml.AppendLine("</div>");
