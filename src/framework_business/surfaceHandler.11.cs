@@ -101,15 +101,15 @@ namespace framework_business
                                             if (currentRow[currentColumn.ColumnName].ToString() != string.Empty)
                                             {
                                                 // Date type 3 holds a year only. "2019" is stored as
-                                                // 1 January 2019. A cell that is not a positive
-                                                // whole number falls back to the general date
-                                                // parser.
+                                                // 1 January 2019. A cell that is not a whole number
+                                                // within the supported year range falls back to the
+                                                // general date parser.
                                                 if (oSurfaceField.surfaceDateTypeId == 3)
                                                 {
                                                     //ie year only
                                                     int yearOnly = 0;
                                                     int.TryParse(currentRow[currentColumn.ColumnName].ToString(), out yearOnly);
-                                                    if (yearOnly > 0)
+                                                    if (yearOnly > 0 && yearOnly <= DateTime.MaxValue.Year)
                                                     {
                                                         DateTime d = new DateTime(yearOnly, 1, 1);
                                                         fieldData.surfaceFieldValueDate = d;
