@@ -379,28 +379,28 @@ namespace framework_business
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.Text:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.Number:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " int NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] int NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.Decimal:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " decimal(18,2) NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] decimal(18,2) NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.Picklist:
@@ -409,15 +409,15 @@ namespace framework_business
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
                                 if (sf.isCustomSource)
                                 {
-                                    _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                    _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 }
                                 else if (sf.relationalObject.Length > 0 && sf.relationalObject != "0")
                                 {
-                                    _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                    _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 }
                                 else
                                 {
-                                    _sb.AppendLine("ADD " + sf.surfaceFieldName + " int NULL; ");
+                                    _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] int NULL; ");
                                 }
                                 _sb.AppendLine("END");
                                 break;
@@ -425,28 +425,28 @@ namespace framework_business
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.Date:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " datetime NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] datetime NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.Time:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " datetime NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] datetime NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.Checkbox:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " bit NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] bit NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.RadioButtonList:
@@ -455,15 +455,15 @@ namespace framework_business
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
                                 if (sf.isCustomSource)
                                 {
-                                    _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                    _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 }
                                 else if (sf.relationalObject.Length > 0 && sf.relationalObject != "0")
                                 {
-                                    _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                    _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 }
                                 else
                                 {
-                                    _sb.AppendLine("ADD " + sf.surfaceFieldName + " int NULL; ");
+                                    _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] int NULL; ");
                                 }
                                 _sb.AppendLine("END");
                                 break;
@@ -471,84 +471,84 @@ namespace framework_business
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " text NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] text NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.FormulaField:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " decimal(18,2) NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] decimal(18,2) NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.Address:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.CheckboxList:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.Image:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.Attachment:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.Button:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.Note:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.Control:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.Debtors:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.Sales:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                             case pNums.FieldType.BarcodeScanner:
                                 _sb.AppendLine("IF NOT EXISTS( SELECT * FROM sys.columns WHERE Name = N'" + sf.surfaceFieldName + "' AND Object_ID = Object_ID(N'publ_" + _surface.name + "'))");
                                 _sb.AppendLine("BEGIN ");
                                 _sb.AppendLine("ALTER TABLE publ_" + _surface.name + " ");
-                                _sb.AppendLine("ADD " + sf.surfaceFieldName + " varchar(" + length + ") NULL; ");
+                                _sb.AppendLine("ADD [" + sf.surfaceFieldName + "] varchar(" + length + ") NULL; ");
                                 _sb.AppendLine("END");
                                 break;
                         }
