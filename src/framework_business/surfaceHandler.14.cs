@@ -106,6 +106,7 @@ namespace framework_business
                                     //Get custom source relational fields
                                     if (sf.relationalObject != string.Empty)
                                         sb.AppendLine(", (SELECT Top 1 " + sf.relationalValues + " FROM " + sf.relationalObject + " WHERE " + sf.relationalValues + " = [" + sf.surfaceFieldName + "])");
+                                    else sb.AppendLine(",NULL");
                                 }
                                 else if (sf.relationalObject.Length > 0 && sf.relationalObject == "oSurface")
                                 {
@@ -144,6 +145,7 @@ namespace framework_business
                                         }
                                         sb.AppendLine(",STUFF((SELECT ',' + CAST(" + sf.relationalValues + "  AS VARCHAR(MAX)) FROM " + sf.relationalObject + " CROSS APPLY(SELECT splitdata FROM dbo.SplitString((REPLACE([" + sf.surfaceFieldName + "], '; ', ';')), ';')) X WHERE " + displayFieldsSearch + " IN(Replace(X.splitdata, '&amp;', '&')) FOR XML PATH('')), 1, 1, '')");
                                     }
+                                    else sb.AppendLine(",NULL");
                                 }
                                 else sb.AppendLine(",STUFF((SELECT ',' + CAST(recId  AS VARCHAR(MAX)) FROM pal_SurfaceLookup L CROSS APPLY(SELECT splitdata FROM dbo.SplitString((REPLACE([" + sf.surfaceFieldName + "], '; ', ';')), ';')) X WHERE display IN(Replace(X.splitdata, '&amp;', '&')) AND categoryId = " + sf.lookupCategory + " FOR XML PATH('')), 1, 1, '')");
                                 break;
@@ -163,6 +165,7 @@ namespace framework_business
                                     //Get custom source relational fields
                                     if (sf.relationalObject != string.Empty)
                                         sb.AppendLine(", (SELECT Top 1 " + sf.relationalValues + " FROM " + sf.relationalObject + " WHERE " + sf.relationalValues + " = [" + sf.surfaceFieldName + "])");
+                                    else sb.AppendLine(",NULL");
                                 }
                                 else if (sf.relationalObject.Length > 0 && sf.relationalObject != "0")
                                 {
@@ -204,6 +207,7 @@ namespace framework_business
                                         }
                                         sb.AppendLine(",STUFF((SELECT ',' + CAST(" + sf.relationalValues + "  AS VARCHAR(MAX)) FROM " + sf.relationalObject + " CROSS APPLY(SELECT splitdata FROM dbo.SplitString((REPLACE([" + sf.surfaceFieldName + "], '; ', ';')), ';')) X WHERE " + displayFieldsSearch + " IN(Replace(X.splitdata, '&amp;', '&')) FOR XML PATH('')), 1, 1, '')");
                                     }
+                                    else sb.AppendLine(",NULL");
                                 }
                                 else sb.AppendLine(",STUFF((SELECT ',' + CAST(recId  AS VARCHAR(MAX)) FROM pal_SurfaceLookup L CROSS APPLY(SELECT splitdata FROM dbo.SplitString((REPLACE([" + sf.surfaceFieldName + "], ', ', ',')), ',')) X WHERE display IN(Replace(X.splitdata, '&amp;', '&')) AND categoryId = " + sf.lookupCategory + " FOR XML PATH('')), 1, 1, '')");
                                 break;
