@@ -89,9 +89,9 @@ namespace framework_business
                                                     {
                                                         string valueField = string.Empty;
                                                         string displayField = string.Empty;
-                                                        DataTable dtModule = xData.GetTypedByCriteriaSpecificTable("recId", typeof(oModule), "objectName", _surfaceField.relationalObject, "", "pal_");
+                                                        DataTable dtModule = xData.GetTypedByCriteriaSpecificTable("recId", typeof(oModule), "objectName", _myRelationalSurfaceField.relationalObject, "", "pal_");
                                                         foreach (DataRow rowModule in dtModule.Rows) { valueField = rowModule["valueField"].ToString(); displayField = rowModule["displayField"].ToString(); }
-                                                        _methodBuilder.AppendLine(@"foreach(" + _surfaceField.relationalObject + @" itm in xData.GetTypedByCriteriaSpecific(""recId"", typeof(" + _surfaceField.relationalObject + @"), """ + valueField + @""", _obj." + _surfaceField.surfaceFieldName + @".ToString()))");
+                                                        _methodBuilder.AppendLine(@"foreach(" + _myRelationalSurfaceField.relationalObject + @" itm in xData.GetTypedByCriteriaSpecific(""recId"", typeof(" + _myRelationalSurfaceField.relationalObject + @"), """ + valueField + @""", _obj." + _myRelationalSurfaceField.surfaceFieldName + @".ToString()))");
                                                         _methodBuilder.AppendLine(@"{");
                                                         if (prefix != string.Empty)
                                                             _methodBuilder.AppendLine(prefix + _surfaceField.surfaceFieldName + @"Value.Text = itm." + displayField + @".ToString();");
