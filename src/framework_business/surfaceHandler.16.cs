@@ -370,7 +370,7 @@ namespace framework_business
                                 c.AppendLine("// **** Button: " + field.surfaceFieldName + " *****");
                                 // The button's display caption is written into the emitted source
                                 // as a string literal.
-                                c.AppendLine("_obj." + field.surfaceFieldName + " = \"" + field.surfaceFieldDisplay + "\";");
+                                c.AppendLine("_obj." + field.surfaceFieldName + " = \"" + (field.surfaceFieldDisplay ?? "").Replace("\\", "\\\\").Replace("\"", "\\\"") + "\";");
                                 c.AppendLine("// **** Button: " + field.surfaceFieldName + " END *****");
                                 break;
 
