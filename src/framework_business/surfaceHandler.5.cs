@@ -235,7 +235,7 @@ namespace framework_business
                                     String reasonApplies = string.Empty;
                                     foreach (oSurfaceLookup l in alistItems)
                                     {
-                                        listItems.AppendLine("<asp:ListItem Value=\"" + l.recId.ToString() + "\">" + l.display + "</asp:ListItem>");
+                                        listItems.AppendLine("<asp:ListItem Value=\"" + l.recId.ToString() + "\">" + HttpUtility.HtmlEncode(l.display) + "</asp:ListItem>");
                                         // Each option that wants a reason adds its recId to a
                                         // space-separated list. That list is appended to the
                                         // dropdown's CssClass, so client script can check the
@@ -534,7 +534,7 @@ namespace framework_business
                                     }
                                     else if (textColour != string.Empty && operatorString == "*")
                                     {
-                                        cssStr1 = "\"form-control " + (textColour == "Red" ? "surfaceStylingTextColourRed" : "") + "\"";
+                                        cssStr1 = "\"form-control batchEdit noShow " + (textColour == "Red" ? "surfaceStylingTextColourRed" : "") + "\"";
                                     }
                                     // stylecss is placed before ID, and it is empty when length is
                                     // not positive.
@@ -610,7 +610,7 @@ namespace framework_business
                                         }
                                         else if (textColour != string.Empty && operatorString == "*")
                                         {
-                                            cssStr = "\"form-control " + (textColour == "Red" ? "surfaceStylingTextColourRed" : "") + "\"";
+                                            cssStr = "\"form-control batchEdit noShow " + (textColour == "Red" ? "surfaceStylingTextColourRed" : "") + "\"";
                                         }
 
                                         outputBuilder.AppendLine("<asp:TextBox " + styleDecimalCss + " ID=\"" + sf.surfaceFieldName + "\" MaxLength=\"" + sf.length.ToString() + "\" CssClass=" + cssStr + " onkeypress=\"return isDecimalKey(event)\" onFocus=\"this.select()\" runat=\"server\" Text='<%#string.Format(\"{0:N2}\",DataBinder.Eval(Container, \"DataItem." + sf.surfaceFieldName + "\"))%>'></asp:TextBox>");
@@ -623,7 +623,7 @@ namespace framework_business
                                     String reasonApplies = string.Empty;
                                     foreach (oSurfaceLookup l in alistItems)
                                     {
-                                        listItems.AppendLine("<asp:ListItem Value=\"" + l.recId.ToString() + "\">" + l.display + "</asp:ListItem>");
+                                        listItems.AppendLine("<asp:ListItem Value=\"" + l.recId.ToString() + "\">" + HttpUtility.HtmlEncode(l.display) + "</asp:ListItem>");
                                         if (l.wantsReason)
                                             reasonApplies = reasonApplies + " " + l.recId.ToString();
                                     }
@@ -719,7 +719,7 @@ namespace framework_business
                                     String reasonApplies1 = string.Empty;
                                     foreach (oSurfaceLookup l in alistItems1)
                                     {
-                                        listItems1.AppendLine("<asp:ListItem Value=\"" + l.recId.ToString() + "\">" + l.display + "</asp:ListItem>");
+                                        listItems1.AppendLine("<asp:ListItem Value=\"" + l.recId.ToString() + "\">" + HttpUtility.HtmlEncode(l.display) + "</asp:ListItem>");
                                         if (l.wantsReason)
                                             reasonApplies1 = reasonApplies1 + " " + l.recId.ToString();
                                     }
@@ -816,7 +816,7 @@ namespace framework_business
                                     outputBuilder.AppendLine("<asp:ListBox SelectionMode=\"Multiple\" ID=\"" + sf.surfaceFieldName + "\" Visible=\"false\" CssClass=\"batchEdit palette-multiselect\" runat=\"server\">");
                                     foreach (oSurfaceLookup l in alistItems15)
                                     {
-                                        outputBuilder.AppendLine("<asp:ListItem Value=\"" + l.recId.ToString() + "\" >" + l.display + "</asp:ListItem>");
+                                        outputBuilder.AppendLine("<asp:ListItem Value=\"" + l.recId.ToString() + "\" >" + HttpUtility.HtmlEncode(l.display) + "</asp:ListItem>");
                                     }
                                     outputBuilder.AppendLine("</asp:ListBox>");
                                     break;
