@@ -148,7 +148,7 @@ namespace framework_business
                                         sb.AppendLine("<asp:ListItem Value=\"0\" Selected=\"True\">select..</asp:ListItem>");
                                         foreach (oSurfaceLookup gLookup in gLookups)
                                         {
-                                            sb.AppendLine("<asp:ListItem Value=\"" + gLookup.recId + "\">" + gLookup.display + "</asp:ListItem>");
+                                            sb.AppendLine("<asp:ListItem Value=\"" + gLookup.recId + "\">" + HttpUtility.HtmlEncode(gLookup.display) + "</asp:ListItem>");
 
                                         }
                                     }
@@ -189,21 +189,19 @@ namespace framework_business
                                         ArrayList gRadioLookups = xData.GetTypedByCriteriaSpecific("recId", typeof(oSurfaceLookup), "categoryId", gField.lookupCategory.ToString(), "display", "pal_", false);
                                         if (gField.alternateView)
                                         {
-                                            sb.AppendLine("<div class=\"btn-group btn-group-justified\" data-toggle=\"buttons\">");
+                                            sb.AppendLine("<asp:RadioButtonList ID=\"" + gField.surfaceFieldName + "\" runat=\"server\" RepeatLayout=\"Flow\" RepeatDirection=\"Horizontal\" CssClass=\"btn-toolbar radio-group noShow\" >");
                                             foreach (oSurfaceLookup gRadioLookup in gRadioLookups)
                                             {
-                                                sb.AppendLine("<label class=\"btn btn-default active\">");
-                                                sb.AppendLine("<asp:RadioButton Value=\"" + gRadioLookup.recId + "\" runat=\"server\" GroupName=\"" + gField.surfaceFieldName + "\"></asp:RadioButton>");
-                                                sb.AppendLine(gRadioLookup.display + "</label>");
+                                                sb.AppendLine("<asp:ListItem class=\"btn btn-default radio-group-item\"  Value=\"" + gRadioLookup.recId + "\" Text=\"" + gRadioLookup.display + "\" />");
                                             }
-                                            sb.AppendLine("</div>");
+                                            sb.AppendLine("</asp:RadioButtonList>");
                                         }
                                         else
                                         {
                                             sb.AppendLine("<asp:RadioButtonList ID=\"" + gField.surfaceFieldName + "\" runat=\"server\" CssClass=\"rbl noShow\" RepeatLayout=\"Table\" RepeatDirection=\"Horizontal\" >");
                                             foreach (oSurfaceLookup gRadioLookup in gRadioLookups)
                                             {
-                                                sb.AppendLine("<asp:ListItem  Value=\"" + gRadioLookup.recId + "\" >" + gRadioLookup.display + "</asp:ListItem>");
+                                                sb.AppendLine("<asp:ListItem  Value=\"" + gRadioLookup.recId + "\" >" + HttpUtility.HtmlEncode(gRadioLookup.display) + "</asp:ListItem>");
                                             }
                                             sb.AppendLine("</asp:RadioButtonList>");
                                         }
@@ -262,7 +260,7 @@ namespace framework_business
                                     }
                                     else
                                     {
-                                        sb.AppendLine("<asp:Panel ID=\"" + gField.surfaceFieldName + "\" runat=\"server\" CssClass=\"RequiredCheckBoxList\"   >");
+                                        sb.AppendLine("<asp:Panel ID=\"" + gField.surfaceFieldName + "\" runat=\"server\" CssClass=\"RequiredCheckBoxList noShow\"   >");
                                         foreach (oSurfaceLookup cbLookup in checkboxListLookups)
                                         {
                                             if (cbLookup.wantsReason)
@@ -279,10 +277,10 @@ namespace framework_business
                                     break;
                                 case FieldType.MultiPicklist:
                                     ArrayList listBoxLookups = xData.GetTypedByCriteriaSpecific("recId", typeof(oSurfaceLookup), "categoryId", gField.lookupCategory.ToString(), "display", "pal_", false);
-                                    sb.AppendLine("<asp:ListBox SelectionMode=\"Multiple\" ID=\"" + gField.surfaceFieldName + "\" CssClass=\"palette-multiselect\" runat=\"server\">");
+                                    sb.AppendLine("<asp:ListBox SelectionMode=\"Multiple\" ID=\"" + gField.surfaceFieldName + "\" CssClass=\"palette-multiselect noShow\" runat=\"server\">");
                                     foreach (oSurfaceLookup llookup in listBoxLookups)
                                     {
-                                        sb.AppendLine("<asp:ListItem Value=\"" + llookup.recId + "\" >" + llookup.display + "</asp:ListItem>");
+                                        sb.AppendLine("<asp:ListItem Value=\"" + llookup.recId + "\" >" + HttpUtility.HtmlEncode(llookup.display) + "</asp:ListItem>");
 
                                     }
                                     sb.AppendLine("</asp:ListBox>");
@@ -463,7 +461,7 @@ namespace framework_business
                                         string picklistAutoPostbackPath = string.Empty;
                                         foreach (oSurfaceLookup pLookup in pickListLookups)
                                         {
-                                            sbPicklist.AppendLine("<asp:ListItem Value=\"" + pLookup.recId + "\">" + pLookup.display + "</asp:ListItem>");
+                                            sbPicklist.AppendLine("<asp:ListItem Value=\"" + pLookup.recId + "\">" + HttpUtility.HtmlEncode(pLookup.display) + "</asp:ListItem>");
                                             // The recIds of options that need a typed reason are
                                             // collected into one space-separated string. It is
                                             // appended to the dropdown's CSS class, which gives
@@ -753,7 +751,7 @@ namespace framework_business
                                             string picklistAutoPostbackPath = string.Empty;
                                             foreach (oSurfaceLookup rLookup in radioButtonListLookups)
                                             {
-                                                sbRAdioButtonList.AppendLine("<asp:ListItem Value=\"" + rLookup.recId + "\" >" + rLookup.display + "</asp:ListItem>");
+                                                sbRAdioButtonList.AppendLine("<asp:ListItem Value=\"" + rLookup.recId + "\" >" + HttpUtility.HtmlEncode(rLookup.display) + "</asp:ListItem>");
                                                 if (rLookup.wantsReason)
                                                 {
                                                     picklistAutoPostbackPath += " " + rLookup.recId;
@@ -1116,13 +1114,17 @@ namespace framework_business
                                     sb.AppendLine("<asp:ListBox SelectionMode=\"Multiple\" ID=\"" + gField.surfaceFieldName + "\" CssClass=\"palette-multiselect\" runat=\"server\">");
                                     foreach (oSurfaceLookup multipicklistLookup in multiPicklistLookups)
                                     {
-                                        sb.AppendLine("<asp:ListItem  Value=\"" + multipicklistLookup.recId + "\" >" + multipicklistLookup.display + "</asp:ListItem>");
+                                        sb.AppendLine("<asp:ListItem  Value=\"" + multipicklistLookup.recId + "\" >" + HttpUtility.HtmlEncode(multipicklistLookup.display) + "</asp:ListItem>");
 
                                     }
                                     sb.AppendLine("</asp:ListBox>");
 
                                     break;
                                 case FieldType.Sales:
+                                    sb.AppendLine(toggleViewStart);
+                                    sb.AppendLine("<div class=\"col-sm-" + fieldSize + " srt-item " + hasBorder + "\" id=\"srt" + gField.surfaceFieldName + "\" runat=\"server\">");
+                                    sb.AppendLine("<div class=\"form-group\">");
+                                    sb.AppendLine("<div class=\"col-sm-12\">");
                                     break;
 
                                 case FieldType.Image:
