@@ -486,7 +486,7 @@ namespace framework_business
                                     {
                                         tabContents.AppendLine("<div class=\"col-sm-12 control-label\">");
                                     }
-                                    tabContents.AppendLine("<asp:Label ID=\"lblv" + surfaceField.surfaceFieldName + "\" CssClass=\"form-label\" runat =\"server\"></asp:Label>");
+                                    tabContents.AppendLine("<asp:Label ID=\"lblv" + uid + surfaceField.surfaceFieldName + "\" CssClass=\"form-label\" runat =\"server\"></asp:Label>");
                                     tabContents.AppendLine("</div>");
                                     tabContents.AppendLine("</div>");
                                     tabContents.AppendLine("</div>");
