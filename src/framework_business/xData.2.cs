@@ -701,7 +701,7 @@ namespace framework_business
             try
             {
                 i.identityField = identityField;
-                i.interactionType = enums.InteractionType.Select;
+                i.interactionType = enums.InteractionType.SelectDistinct;
                 i.interType = type;
                 i.orderClause = orderBy;
                 i.interDistinct = distinctName;
