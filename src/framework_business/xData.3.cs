@@ -385,7 +385,7 @@ namespace framework_business
                 boxCriteria.interStoredProcParams = StoredProcParams;
                 boxCriteria = ProcesDynamicInteraction(boxCriteria, _ConnectionKey, false, tablePrefix, false, userService);
                 if (boxCriteria.interSucess)
-                    output = boxCriteria.interSucess;
+                    output = boxCriteria.interBool;
                 else
                 {
                     Exception ex = new Exception(String.Join(",", boxCriteria.interExceptions.ToArray()), new Exception(""));
