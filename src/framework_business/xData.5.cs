@@ -928,12 +928,12 @@ namespace framework_business {
                     obj.recId = item.recId;
                     // Prices are shown with an "R" prefix. A trailing ".00" is stripped before
                     // formatting, so whole amounts show with no decimals.
-                    obj.priceDisplay = "R" + utils.returnFormattedDecimal(string.Format("{0:00}", item.unitPrice).Replace(".00", ""), false);
+                    obj.priceDisplay = "R" + utils.returnFormattedDecimal(string.Format("{0:0.00}", item.unitPrice).Replace(".00", ""), false);
                     obj.productId = item.productId;
                     obj.qty = item.qty;
                     // The line total is unitPrice times qty before formatting; for example 12.50
                     // times 3 gives 37.50.
-                    obj.totalDisplay = "R" + utils.returnFormattedDecimal(string.Format("{0:00}", (item.unitPrice * item.qty)).Replace(".00", ""), false);
+                    obj.totalDisplay = "R" + utils.returnFormattedDecimal(string.Format("{0:0.00}", (item.unitPrice * item.qty)).Replace(".00", ""), false);
                     obj.unitPrice = item.unitPrice;
                     obj.totalWeight = item.unitWeight * item.qty;
 
