@@ -25,7 +25,7 @@ public partial class xData
             newInt.interactionType = enums.InteractionType.Update;
             newInt.interType = typeof(oTariffRate);
 			
-			newInt.query = "UPDATE pal_TariffRate SET rate = " + rate.ToString() + " ";
+			newInt.query = "UPDATE pal_TariffRate SET rate = " + rate.ToString(System.Globalization.CultureInfo.InvariantCulture) + " ";
 			newInt.query = newInt.query + "WHERE procedureCode = '" + (procedureCode ?? string.Empty).Replace("'", "''") + "' ";
 			
 			// An empty planCode updates the rate for the procedure under every plan. A null
