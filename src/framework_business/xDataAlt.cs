@@ -302,6 +302,7 @@ namespace framework_business {
                 interObj.identityField = identityField;
                 interObj.interactionType = global::framework_library.enums.InteractionType.Fetch;
                 interObj.interType = type;
+                interObj.interDistinct = distinctName;
 
                 if ((criteriaValueList != string.Empty) || (criteriaNameList != string.Empty)) {
                     if (criteriaNameList.Contains(",")) {
@@ -1999,7 +2000,7 @@ namespace framework_business {
                 byte[] interactionData = utils.ObjectToByteArray(interObj);
                 interactionData = ProcesDynamicInteraction(interactionData, _ConnectionKey, false, tablePrefix, true, userService);
                 interObj = (global::framework_library.oInteraction)utils.ByteArrayToObject(interactionData);
-                if (interObj.interSucess) { outObj = interObj.interSucess; }
+                if (interObj.interSucess) { outObj = interObj.interBool; }
                 else {
                     Exception exception = new Exception(String.Join(",", interObj.interExceptions.ToArray()), new Exception(""));
                     throw exception;
@@ -2316,10 +2317,10 @@ namespace framework_business {
                 foreach (oOrderItems itm in itemList) {
                     oProductOrder obj = new oProductOrder();
                     obj.recId = itm.recId;
-                    obj.priceDisplay = "R" + utils.returnFormattedDecimal((string.Format("{0:00}", itm.unitPrice)).Replace(".00", ""), false);
+                    obj.priceDisplay = "R" + utils.returnFormattedDecimal((string.Format("{0:0.00}", itm.unitPrice)).Replace(".00", ""), false);
                     obj.productId = itm.productId;
                     obj.qty = itm.qty;
-                    obj.totalDisplay = "R" + utils.returnFormattedDecimal((string.Format("{0:00}", (itm.unitPrice * itm.qty))).Replace(".00", ""), false);
+                    obj.totalDisplay = "R" + utils.returnFormattedDecimal((string.Format("{0:0.00}", (itm.unitPrice * itm.qty))).Replace(".00", ""), false);
                     obj.unitPrice = itm.unitPrice;
                     //[2]get product
                     foreach (oProduct prd in xDataAlt.GetTypedByCriteriaSpecific("recId", typeof(oProduct), "recId", itm.productId.ToString(), "", "", false)) {
@@ -2382,7 +2383,7 @@ namespace framework_business {
                 interObj.identityField = "recId";
                 interObj.interactionType = global::framework_library.enums.InteractionType.Update;
                 interObj.interType = typeof(oTariffRate);
-                interObj.query = "UPDATE pal_TariffRate SET rate = " + rate.ToString() + " ";
+                interObj.query = "UPDATE pal_TariffRate SET rate = " + rate.ToString(System.Globalization.CultureInfo.InvariantCulture) + " ";
                 interObj.query = interObj.query + "WHERE procedureCode = '" + utils.formatSqlString(procedureCode) + "' ";
                 if (planCode != string.Empty) { interObj.query = interObj.query + "AND planCode = '" + utils.formatSqlString(planCode) + "' "; }
 
