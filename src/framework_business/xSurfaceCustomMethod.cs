@@ -80,6 +80,8 @@ namespace framework_business
                           foreach (oSurface surface in xData.GetTypedByCriteriaSpecific("recId", typeof(oSurface), "name", objFieldC.relationalSurface, "", "pal_", false, null))
                           {
                               caregiverSurfaceId = surface.recId;
+                              if (dtApplicationForm.Rows.Count == 0)
+                                  break;
                               drHouseholdFamily = dtApplicationForm.Rows[0];
                               caregiverSurfaceItemId = Convert.ToInt32(drHouseholdFamily["itemID"].ToString());
                               break;
@@ -143,6 +145,8 @@ namespace framework_business
             else
                 template = template.Replace("{profileImage}", "/upload/surface/" + drProfile["ProfileHeader_ProfilePicture"].ToString());
 
+            if (drHouseholdFamily == null)
+                return template;
             template = template.Replace("{year}", drHouseholdFamily["PartADETAILSOFAPPLICANT_PartADETAILSOFAPPLICANT_ApplicationYear"].ToString());
             template = template.Replace("{general.name}", (drHouseholdFamily["ApplicantInformation_ApplicantInformation_PreferredName"].ToString().Trim() == String.Empty ? drHouseholdFamily["ApplicantInformation_ApplicantInformation_FirstName"].ToString() : drHouseholdFamily["ApplicantInformation_ApplicantInformation_PreferredName"].ToString()) + " " + drHouseholdFamily["PartADETAILSOFAPPLICANT_PartADETAILSOFAPPLICANT_Surname"].ToString());
             template = template.Replace("{general.dateOfBirth}", Convert.ToDateTime(drHouseholdFamily["PartADETAILSOFAPPLICANT_PartADETAILSOFAPPLICANT_DateofBirth"]).ToString("MMMM dd yyyy"));
