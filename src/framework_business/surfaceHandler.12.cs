@@ -206,7 +206,7 @@ namespace framework_business
                                                         {
                                                             int yrValue = 0;
                                                             int.TryParse(sourceRow[dattable.ColumnName].ToString(), out yrValue);
-                                                            if (yrValue > 0)
+                                                            if (yrValue > 0 && yrValue <= DateTime.MaxValue.Year)
                                                             {
                                                                 DateTime myDate = new DateTime(yrValue, 1, 1);
                                                                 sb.AppendLine(",'" + utils.fixDate(myDate) + "'");
@@ -280,6 +280,7 @@ namespace framework_business
                                                                 sb.AppendLine(",''");
                                                             }
                                                         }
+                                                        else sb.AppendLine(",''");
                                                     }
                                                     else
                                                     {
@@ -355,6 +356,7 @@ namespace framework_business
                                                                 sb.AppendLine(",''");
                                                             }
                                                         }
+                                                        else sb.AppendLine(",''");
                                                     }
                                                     else
                                                     {
@@ -430,6 +432,7 @@ namespace framework_business
                                                                 sb.AppendLine(",''");
                                                             }
                                                         }
+                                                        else sb.AppendLine(",''");
                                                     }
                                                     else
                                                     {
