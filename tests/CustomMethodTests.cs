@@ -106,6 +106,18 @@ namespace framework_business.tests
         }
 
         [Fact]
+        public void TheCandidateReportOfAProfileWithNoApplicationFormFillsOnlyItsPicture()
+        {
+            CustomActionTests.Start("STUD-1");
+            Documents.Template(pNums.TemplateType.Prints, "SBF Candidate", "<img src=\"{profileImage}\"/><p>{general.name}</p>");
+            oSurface profile = Surfaces.Make("Profile");
+            int candidate = Documents.SurfaceItem(profile.recId, "ProfileHeader_ProfilePicture=");
+            CustomActionTests.QueryTable(profile.recId);
+
+            Assert.Equal("<img src=\"/upload/image/logo.png\"/><p>{general.name}</p>", xSurfaceCustomMethod.GenerateSBFProfileReport(profile.recId, candidate));
+        }
+
+        [Fact]
         public void TheStudentProfileShowsTheProfileTheReportAndLastYearsLatestAggregate()
         {
             CustomActionTests.Start("STUD-1");

@@ -121,6 +121,18 @@ namespace framework_business.tests
         }
 
         [Fact]
+        public void OrderItemsShowTheirPriceAndLineTotalWithCents()
+        {
+            WebHost.Start();
+            int order = Fixtures.Unique();
+            xData.SaveTyped("recId", typeof(oOrderItems), new oOrderItems { orderId = order, qty = 3, unitPrice = 12.50m });
+
+            oProductOrder line = (oProductOrder)xData.FetchProductOrderItems(order)[0];
+
+            Assert.Equal("R12.50|R37.50", line.priceDisplay + "|" + line.totalDisplay);
+        }
+
+        [Fact]
         public void AFailingInteractionSurfacesItsMessage()
         {
             WebHost.Start();

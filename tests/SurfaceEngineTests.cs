@@ -189,6 +189,47 @@ namespace framework_business.tests
         }
 
         [Fact]
+        public void AYearOnlyDateHoldingAFullNumericDateDoesNotStopEitherImport()
+        {
+            StartSite();
+            Fixtures.Setup();
+            oSurfaceField group;
+            oSurface surface = DemoSurface(out group);
+            Surfaces.Field(surface, pNums.FieldType.Date, "Main_Details_Joined", group.recId, set: f => f.surfaceDateTypeId = 3);
+            surfaceHandler.BuildSurfaceAppTemplate(surface, "~/controls/surface/surface.ascx", "~/controls/surface/");
+            surfaceHandler.PublishSurfaceApp(surface);
+            DataTable rows = new DataTable();
+            foreach (string column in new[] { "Main_Details_Name", "Main_Details_Joined", "Name", "Joined" })
+                rows.Columns.Add(column);
+            rows.Rows.Add("Ann", "20190315", "Ann", "20190315");
+            rows.Rows.Add("Ben", "2019", "Ben", "2019");
+
+            Assert.True(surfaceHandler.ImportDataToSurface(rows, surface.recId));
+            Assert.True(surfaceHandler.ImportDataToSurfacePublished(rows, surface));
+
+            Assert.Equal(4, xData.GetTypedByCriteriaSpecific("recId", typeof(oSurfaceItem), "surfaceId", surface.recId.ToString()).Count);
+            DataTable stored = xData.GetCustomTypedTable("SELECT Main_Details_Name, Main_Details_Joined FROM publ_" + surface.name + " ORDER BY itemID");
+            Assert.Equal(new[] { "Ann", "Ben" }, stored.Rows.Cast<DataRow>().Select(r => r[0]));
+            Assert.Equal(new DateTime(2019, 1, 1), stored.Rows[1][1]);
+        }
+
+        [Fact]
+        public void PublishingCopiesItemsWhoseCustomSourcePicklistHasNoRelationalObject()
+        {
+            StartSite();
+            oSurfaceField group;
+            oSurface surface = DemoSurface(out group);
+            Surfaces.Field(surface, pNums.FieldType.Picklist, "Main_Details_Source", group.recId, set: f => { f.isCustomSource = true; f.relationalObject = ""; });
+            Surfaces.Item(surface, new Dictionary<oSurfaceField, object> { { Field(surface, "Main_Details_Name"), "Zed" } });
+            surfaceHandler.BuildSurfaceAppTemplate(surface, "~/controls/surface/surface.ascx", "~/controls/surface/");
+
+            Assert.True(surfaceHandler.PublishSurfaceApp(surface));
+
+            DataTable page = xData.GetPublishedSurfaceDataPaged(surface.recId, 0, 10, "", "", 0);
+            Assert.Equal("Zed", page.Rows[0]["Main_Details_Name"]);
+        }
+
+        [Fact]
         public void PublishingAChildSurfaceCopiesEveryRowOfItsQueryTable()
         {
             StartSite();
