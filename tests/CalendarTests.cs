@@ -6,7 +6,7 @@ using Xunit;
 namespace framework_business.tests
 {
     /// <summary>
-    /// J13: calendar invitees from central users (through the central data service) and from a
+    /// Calendar invitees from central users (through the central data service) and from a
     /// surface's items (through the calendar procedures).
     /// </summary>
     public class CalendarTests

@@ -9,7 +9,7 @@ using Xunit;
 namespace framework_business.tests
 {
     /// <summary>
-    /// J8: what a surface save does besides saving (xSurfaceCustomAction), under the tenant codes it
+    /// What a surface save does besides saving (xSurfaceCustomAction), under the tenant codes it
     /// branches on, inside an HttpContext whose "~/" is a temp folder.
     /// </summary>
     public class CustomActionTests

@@ -9,7 +9,7 @@ using Xunit;
 namespace framework_business.tests
 {
     /// <summary>
-    /// J9: the custom reports, PDFs and order mails (xSurfaceCustomMethod), from the rows and
+    /// The custom reports, PDFs and order mails (xSurfaceCustomMethod), from the rows and
     /// procedures they read, inside an HttpContext whose "~/" is a temp folder.
     /// </summary>
     public class CustomMethodTests

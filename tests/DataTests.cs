@@ -7,7 +7,7 @@ using Xunit;
 namespace framework_business.tests
 {
     /// <summary>
-    /// J1: typed data access through xData/xDataAlt and the data engine, against the database
+    /// Typed data access through xData/xDataAlt and the data engine, against the database
     /// behind the SQL Server stand-in.
     /// </summary>
     public class DataTests

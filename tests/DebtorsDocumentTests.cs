@@ -9,7 +9,7 @@ using Xunit;
 namespace framework_business.tests
 {
     /// <summary>
-    /// J12: medical debtor statements (xDebtors) as PDF and e-mail, over pal_Account lines made
+    /// Medical debtor statements (xDebtors) as PDF and e-mail, over pal_Account lines made
     /// through the library, inside an HttpContext whose "~/" is a temp folder.
     /// </summary>
     public class DebtorsDocumentTests

@@ -7,7 +7,7 @@ using Xunit;
 namespace framework_business.tests
 {
     /// <summary>
-    /// J11: purchase documents as PDF and e-mail and the supplier header, on rows made through the
+    /// Purchase documents as PDF and e-mail and the supplier header, on rows made through the
     /// library.
     /// </summary>
     public class PurchasesDocumentTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace framework_business.tests
 {
     /// <summary>
-    /// J10: sales documents as PDF (default layout and CAPI-1) and e-mail, numbering, running totals
+    /// Sales documents as PDF (default layout and CAPI-1) and e-mail, numbering, running totals
     /// and the customer header, on rows made through the library.
     /// </summary>
     public class SalesDocumentTests

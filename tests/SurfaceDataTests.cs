@@ -64,7 +64,7 @@ namespace framework_business.tests
     }
 
     /// <summary>
-    /// J3: the stored procedures behind surface data, through the xData wrappers.
+    /// The stored procedures behind surface data, through the xData wrappers.
     /// </summary>
     public class SurfaceDataTests
     {

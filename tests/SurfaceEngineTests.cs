@@ -11,7 +11,7 @@ using Xunit;
 namespace framework_business.tests
 {
     /// <summary>
-    /// J4-J7: the surface engine builds a surface app's files, publishes it, imports rows and builds
+    /// The surface engine builds a surface app's files, publishes it, imports rows and builds
     /// composites, inside an HttpContext whose "~/" is a copy of the repository's site/ folder.
     /// </summary>
     public class SurfaceEngineTests

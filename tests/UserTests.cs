@@ -11,7 +11,7 @@ using Xunit;
 namespace framework_business.tests
 {
     /// <summary>
-    /// J16/J17: passwords, logins and central users, through the central (connLive) and tenant
+    /// Passwords, logins and central users, through the central (connLive) and tenant
     /// (conn) connections.
     /// </summary>
     public class UserTests
