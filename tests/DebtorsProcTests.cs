@@ -7,7 +7,7 @@ namespace framework_business.tests
 {
     /// <summary>
     /// The medical debtors' and subjectives' stored procedures (db/30_debtors.sql), through the
-    /// xData.6/.7 methods that call them.
+    /// xData.SalesAndPurchases/.AccountsAndDebtors methods that call them.
     /// </summary>
     public class DebtorsProcTests
     {
