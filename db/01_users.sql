@@ -68,7 +68,7 @@ SELECT userid, passwordhash, hashalgorithm, datecreated, dateupdated
 
 -- publ_Orders (surface 3070): the shape CreateTableFromSurface gives a published surface
 -- (itemID, isActive, surfaceId, the fields, recId identity); the fields are those the order
--- e-mail/PDF code reads (xSurfaceCustomMethod.cs) and UpdateOrderStatus writes (xData.7.cs).
+-- e-mail/PDF code reads (xSurfaceCustomMethod.cs) and UpdateOrderStatus writes (xData.AccountsAndDebtors.cs).
 CREATE TABLE IF NOT EXISTS publ_orders (
     itemid                                  integer NOT NULL,
     isactive                                boolean,

@@ -1,4 +1,5 @@
--- The stored procedures behind surface data (xData.3/.4/.5): unpublished items (pal_SurfaceItem
+-- The stored procedures behind surface data (xData.ProceduresAndSurfaceData, .PublishedAndQueryData
+-- and .ChildQueryTablesAndProducts): unpublished items (pal_SurfaceItem
 -- with one pal_SurfaceFieldData row per field), published tables publ_<name>, query tables
 -- qt_<name>, aggregates and module pick-lists. Each is a PL/pgSQL function of the procedure's name
 -- with the callers' parameter names in lower case; the stand-in calls it by name. Safe to run again.

@@ -1,5 +1,5 @@
--- The stored procedures of the medical debtors (xData.7: invoice numbers, sequences, age and
--- assistant reports) and of the patients' subjective scores (xData.6), as functions of the same
+-- The stored procedures of the medical debtors (xData.AccountsAndDebtors: invoice numbers, sequences, age and
+-- assistant reports) and of the patients' subjective scores (xData.SalesAndPurchases), as functions of the same
 -- names. Parameters are named as the callers' paramDisplayName, in lower case. Balances follow
 -- xData.GetAccountBalance: the sum of pal_Account.amount without the PA and CA lines. Safe to run again.
 
