@@ -55,7 +55,7 @@ namespace framework_business
                         {
                             // Type ids 3, 20 and 29 are left-aligned, and every other type is
                             // centred. The trailing comment names them label, text and caption.
-                            if (sf.surfaceFieldTypeId == 3 || sf.surfaceFieldTypeId == 20 || sf.surfaceFieldTypeId == 29)   //label ,text or caption
+                            if (sf.surfaceFieldTypeId == pNums.FieldType.Text.GetHashCode() || sf.surfaceFieldTypeId == pNums.FieldType.Caption.GetHashCode() || sf.surfaceFieldTypeId == pNums.FieldType.Label.GetHashCode())   //label ,text or caption
                                 outputBuilder.AppendLine("<td id=\"td" + sf.surfaceFieldName + "\"  style='text-align:left;' runat=\"server\">");
                             else
                                 outputBuilder.AppendLine("<td id=\"td" + sf.surfaceFieldName + "\"  style='text-align:center;' runat=\"server\">");

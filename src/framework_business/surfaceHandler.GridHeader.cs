@@ -236,7 +236,7 @@ namespace framework_business
                             }
                             else
                             {
-                                if (oField.surfaceFieldTypeId == 3 || oField.surfaceFieldTypeId == 29)
+                                if (oField.surfaceFieldTypeId == pNums.FieldType.Text.GetHashCode() || oField.surfaceFieldTypeId == pNums.FieldType.Label.GetHashCode())
                                     sb.AppendLine("<th data-breakpoints=\"" + dtBreakpoints + "\" data-priority=\"" + dtPriority + "\" id=\"th" + oField.surfaceFieldName + "\" runat=\"server\" style='text-align:left;'>" + comment + "</th>");
                                 else
                                     sb.AppendLine("<th data-breakpoints=\"" + dtBreakpoints + "\" data-priority=\"" + dtPriority + "\" id=\"th" + oField.surfaceFieldName + "\" runat=\"server\" style='text-align:center;'>" + comment + "</th>");

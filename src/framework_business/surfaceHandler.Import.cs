@@ -104,7 +104,7 @@ namespace framework_business
                                                 // 1 January 2019. A cell that is not a whole number
                                                 // within the supported year range falls back to the
                                                 // general date parser.
-                                                if (oSurfaceField.surfaceDateTypeId == 3)
+                                                if (oSurfaceField.surfaceDateTypeId == (int)pNums.SurfaceDateType.Year)
                                                 {
                                                     //ie year only
                                                     int yearOnly = 0;

@@ -202,7 +202,7 @@ namespace framework_business
                                                 case pNums.FieldType.Date:
                                                     if (sourceRow[dattable.ColumnName].ToString() != string.Empty)
                                                     {
-                                                        if (field.surfaceDateTypeId == 3)//year
+                                                        if (field.surfaceDateTypeId == (int)pNums.SurfaceDateType.Year)//year
                                                         {
                                                             int yrValue = 0;
                                                             int.TryParse(sourceRow[dattable.ColumnName].ToString(), out yrValue);

@@ -45,8 +45,8 @@ namespace framework_business
                                         foreach (oSurfaceField _myRelationalSurfaceField in xData.GetTypedByCriteriaSpecific("recId", typeof(oSurfaceField), "recId", _surfaceField.relationalFields, "", "pal_"))
                                         {
                                             _methodBuilder.AppendLine(@"// **** Label: " + _surfaceField.surfaceFieldName + " *****");
-                                            //if relational field is picklist(6) then you need to get the relational field's value and lookup the display value
-                                            if (_myRelationalSurfaceField.surfaceFieldTypeId == 6 || _myRelationalSurfaceField.surfaceFieldTypeId == 9)
+                                            //if relational field is a picklist or radio button list then you need to get the relational field's value and lookup the display value
+                                            if (_myRelationalSurfaceField.surfaceFieldTypeId == pNums.FieldType.Picklist.GetHashCode() || _myRelationalSurfaceField.surfaceFieldTypeId == pNums.FieldType.RadioButtonList.GetHashCode())
                                             {
                                                 //handle as custom picklist or related module picklist or surface picklist 
                                                 if (_myRelationalSurfaceField.isCustomSource)
