@@ -57,7 +57,7 @@ namespace framework_business
                         objItem.createdBy = -1;
                         // The surface item is saved first so its new recId can become the detail
                         // record's itemID, linking the two rows.
-                        objItem.recId = (int) xData.SaveTyped("recId", typeof(oSurfaceItem), objItem, "pal_");
+                        objItem.recId = xData.SaveTyped("recId", typeof(oSurfaceItem), objItem, "pal_");
                         obj.itemID = objItem.recId;
 
                         //gwt the next fabric id
@@ -96,7 +96,7 @@ namespace framework_business
                     }
                     else
                     {
-                        obj.recId = (int) xData.SaveTyped("recId",typeof(oAdminFabricDetails),obj,"publ_");
+                        obj.recId = xData.SaveTyped("recId",typeof(oAdminFabricDetails),obj,"publ_");
                     }
                 }
                 // Reached only when every row went through without an exception; an empty table
@@ -144,7 +144,7 @@ namespace framework_business
                         objItem.dateCreated = DateTime.Now;
                         objItem.createdBy = -1;
                         // Saved first so its recId can be stored as the trim record's itemID.
-                        objItem.recId = (int) xData.SaveTyped("recId", typeof(oSurfaceItem), objItem, "pal_");
+                        objItem.recId = xData.SaveTyped("recId", typeof(oSurfaceItem), objItem, "pal_");
                         obj.itemID = objItem.recId;
                         //gwt the next trim id
                         string qry1 = "select ISNULL(MAX(isnull(TrimDetails_TrimDetails_TrimID,0)),100001) as TrimDetails_TrimDetails_TrimID from publ_AdminTrimDetails";
@@ -175,7 +175,7 @@ namespace framework_business
                     }
                     else
                     {
-                        obj.recId = (int) xData.SaveTyped("recId", typeof(oAdminTrimDetails), obj, "publ_");
+                        obj.recId = xData.SaveTyped("recId", typeof(oAdminTrimDetails), obj, "publ_");
                     }
                 }
                 // True also for an empty source table; failed updates do not change it.
@@ -221,7 +221,7 @@ namespace framework_business
                         objItem.dateCreated = DateTime.Now;
                         objItem.createdBy = -1;
                         // Saved first so its recId can be stored as the zip record's itemID.
-                        objItem.recId = (int) xData.SaveTyped("recId", typeof(oSurfaceItem), objItem, "pal_");
+                        objItem.recId = xData.SaveTyped("recId", typeof(oSurfaceItem), objItem, "pal_");
                         obj.itemID = objItem.recId;
 
                         //gwt the next zip id
@@ -253,7 +253,7 @@ namespace framework_business
                     }
                     else
                     {
-                        obj.recId = (int) xData.SaveTyped("recId", typeof(oAdminZipDetails), obj, "publ_");
+                        obj.recId = xData.SaveTyped("recId", typeof(oAdminZipDetails), obj, "publ_");
                     }
                 }
                 // True also for an empty source table; failed updates do not change it.

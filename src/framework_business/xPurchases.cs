@@ -45,7 +45,7 @@ namespace framework_business
                 note.userIdSaved = userId;
                 note.isActive = true;
                 note.fieldName = fieldName;
-                note.recId = (int)xData.SaveTyped("recId", typeof(oNote), note, "pal_", false, null);
+                note.recId = xData.SaveTyped("recId", typeof(oNote), note, "pal_", false, null);
 
                 oAttachment newFileRecord = new oAttachment();
                 newFileRecord.dateSaved = System.DateTime.Now;
@@ -71,7 +71,7 @@ namespace framework_business
                 System.IO.File.Copy(statementPath + statementFile, folderPath + newFileRecord.fileName);
 
                 //Save the file uploaded
-                newFileRecord.recId = (int)xData.SaveTyped("recId", typeof(oAttachment), newFileRecord, "pal_", false, null);
+                newFileRecord.recId = xData.SaveTyped("recId", typeof(oAttachment), newFileRecord, "pal_", false, null);
 
             }
             catch (Exception ex)
