@@ -53,8 +53,8 @@ namespace framework_business
                             outputBuilder.AppendLine("<td id=\"td" + sf.surfaceFieldName + "\" runat=\"server\"  style='text-align:center;' class=\"noShow\">");
                         else
                         {
-                            // Type ids 3, 20 and 29 are left-aligned, and every other type is
-                            // centred. The trailing comment names them label, text and caption.
+                            // Text, Caption and Label fields are left-aligned, and every other
+                            // type is centred.
                             if (sf.surfaceFieldTypeId == pNums.FieldType.Text.GetHashCode() || sf.surfaceFieldTypeId == pNums.FieldType.Caption.GetHashCode() || sf.surfaceFieldTypeId == pNums.FieldType.Label.GetHashCode())   //label ,text or caption
                                 outputBuilder.AppendLine("<td id=\"td" + sf.surfaceFieldName + "\"  style='text-align:left;' runat=\"server\">");
                             else

@@ -100,10 +100,10 @@ namespace framework_business
                                             // trying to parse it.
                                             if (currentRow[currentColumn.ColumnName].ToString() != string.Empty)
                                             {
-                                                // Date type 3 holds a year only. "2019" is stored as
-                                                // 1 January 2019. A cell that is not a whole number
-                                                // within the supported year range falls back to the
-                                                // general date parser.
+                                                // The Year date type holds a year only. "2019" is
+                                                // stored as 1 January 2019. A cell that is not a
+                                                // whole number within the supported year range
+                                                // falls back to the general date parser.
                                                 if (oSurfaceField.surfaceDateTypeId == (int)pNums.SurfaceDateType.Year)
                                                 {
                                                     //ie year only
