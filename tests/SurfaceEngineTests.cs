@@ -230,6 +230,33 @@ namespace framework_business.tests
         }
 
         [Fact]
+        public void EachPicklistCellOfAPublishedImportGivesItsColumnOneValue()
+        {
+            StartSite();
+            Fixtures.Setup();
+            oSurfaceField group;
+            oSurface surface = DemoSurface(out group);
+            string surname = "Van Wyk" + Fixtures.Unique();
+            int owner = handler.SaveCentralUser(new oUser { name = "Jan", surname = surname, email = "jan" + Fixtures.Unique() + "@clinic.co.za", customerCode = Fixtures.SetupCode, isActive = true });
+            Surfaces.Field(surface, pNums.FieldType.Picklist, "Main_Details_Owner", group.recId, set: f => { f.isCustomSource = true; f.relationalObject = "pal_User"; f.relationalFields = "name,surname"; f.relationalValues = "recId"; });
+            int red = Surfaces.Lookup(surface.recId, "Red"), otherRed = Surfaces.Lookup(surface.recId, "Red");
+            surfaceHandler.BuildSurfaceAppTemplate(surface, "~/controls/surface/surface.ascx", "~/controls/surface/");
+            surfaceHandler.PublishSurfaceApp(surface);
+            DataTable rows = new DataTable();
+            foreach (string column in new[] { "Name", "Colour", "Owner" })
+                rows.Columns.Add(column);
+            rows.Rows.Add("Ann", "", surname + ", Jan");
+            rows.Rows.Add("Ben", "Red", "");
+
+            Assert.True(surfaceHandler.ImportDataToSurfacePublished(rows, surface));
+
+            DataTable stored = xData.GetCustomTypedTable("SELECT Main_Details_Name, Main_Details_Colour, Main_Details_Owner FROM publ_" + surface.name + " ORDER BY itemID");
+            Assert.Equal("Ann||" + owner, string.Join("|", stored.Rows[0].ItemArray));
+            Assert.Equal("Ben", stored.Rows[1][0]);
+            Assert.Contains((int)stored.Rows[1][1], new[] { red, otherRed });
+        }
+
+        [Fact]
         public void PublishingAChildSurfaceCopiesEveryRowOfItsQueryTable()
         {
             StartSite();

@@ -262,7 +262,7 @@ namespace framework_business
                                                             if (soruceUser && CSRV.Contains(","))
                                                             {
                                                                 string _call_me_user = CSRV.Substring(0, CSRV.IndexOf(","));
-                                                                string _user_id = CSRV.Replace(" ", "").Substring(CSRV.IndexOf(",") + 1);
+                                                                string _user_id = CSRV.Substring(CSRV.IndexOf(",") + 1).Trim();
                                                                 CSRV = _user_id + " " + _call_me_user;
                                                             }
 
@@ -306,6 +306,7 @@ namespace framework_business
                                                                     foreach (oSurfaceLookup l in lv)
                                                                     {
                                                                         sb.AppendLine("," + l.recId.ToString());
+                                                                        break;
                                                                     }
                                                                 }
                                                                 else
@@ -320,9 +321,12 @@ namespace framework_business
                                                                     {
                                                                         sb.AppendLine("," + l.recId.ToString());
                                                                     }
+                                                                    else sb.AppendLine(",NULL");
                                                                 }
                                                             }
+                                                            else sb.AppendLine(",NULL");
                                                         }
+                                                        else sb.AppendLine(",NULL");
                                                     }
                                                     break;
                                                 case pNums.FieldType.RadioButtonList:
@@ -382,6 +386,7 @@ namespace framework_business
                                                                     foreach (oSurfaceLookup l in lv)
                                                                     {
                                                                         sb.AppendLine("," + l.recId.ToString());
+                                                                        break;
                                                                     }
                                                                 }
                                                                 else
@@ -396,9 +401,12 @@ namespace framework_business
                                                                     {
                                                                         sb.AppendLine("," + l.recId.ToString());
                                                                     }
+                                                                    else sb.AppendLine(",NULL");
                                                                 }
                                                             }
+                                                            else sb.AppendLine(",NULL");
                                                         }
+                                                        else sb.AppendLine(",NULL");
                                                     }
                                                     break;
                                                 case pNums.FieldType.CheckboxList:
