@@ -51,7 +51,7 @@ namespace framework_business.tests
         private static oSurface DemoSurface(out oSurfaceField group)
         {
             oSurface surface = Surfaces.Make("Demo");
-            xData.SaveTyped("recId", typeof(oSurfaceGridOptions), new oSurfaceGridOptions { surfaceId = surface.recId, allowAdd = true, allowEdit = true, allowView = true, pagingCount = 10, viewIcon = "eye" });
+            xData.SaveTyped("recId", typeof(oSurfaceGridOptions), new oSurfaceGridOptions { surfaceId = surface.recId, allowAdd = true, allowEdit = true, allowView = true, allowBulkUpdate = true, pagingCount = 10, viewIcon = "eye" });
             oSurfaceField tab = Surfaces.Field(surface, pNums.FieldType.Tab, "Main");
             oSurfaceField grp = Surfaces.Field(surface, pNums.FieldType.Group, "Main_Details", tab.recId);
             group = grp;
@@ -73,6 +73,7 @@ namespace framework_business.tests
             xData.SaveTyped("recId", typeof(oSurfaceGridOptions), new oSurfaceGridOptions { surfaceId = child.recId, allowAdd = true, pagingCount = 5 });
             Surfaces.Field(child, pNums.FieldType.Text, "Kids_Details_Name", isGrid: true);
             Surfaces.Field(surface, pNums.FieldType.Grid, "Main_Details_Kids", group.recId, set: f => f.relationalSurface = child.name);
+            Surfaces.Field(surface, pNums.FieldType.Date, "Main_Details_Due", group.recId, set: f => { f.surfaceDateTypeId = 1; f.required = true; f.enableBulkUpdate = true; });
             int item = Surfaces.Item(surface, new Dictionary<oSurfaceField, object> { { Field(surface, "Main_Details_Name"), "Zed" } });
 
             Assert.True(surfaceHandler.BuildSurfaceAppTemplate(surface, "~/controls/surface/surface.ascx", "~/controls/surface/"));
@@ -90,6 +91,7 @@ namespace framework_business.tests
             Assert.Contains("<asp:DropDownList ID=\"Main_Details_Colour\"", form);
             Assert.Contains("<asp:CheckBox ID=\"Main_Details_Member\"", form);
             Assert.Contains("rpt" + child.name + "Child0Main_Details_Kids", form);
+            Assert.Contains("<asp:RequiredFieldValidator ID=\"reqbulk_Main_Details_Due\"", grid);
             Assert.Contains("lblvMain_Details_Name", view);
             Assert.True(File.Exists(Path.Combine(root, "controls/surface/" + child.name + "_grid.ascx")));
             Assert.DoesNotContain("<%--{Surface", all);

@@ -133,8 +133,7 @@ namespace framework_business
                             fieldHtml.AppendLine("<div class=\"col-sm-12\">");
                         }
                         // Year and month-year pickers use their own CSS classes and fixed formats.
-                        // They get no regular-expression validator, and no required validator
-                        // either, whatever the required flag says.
+                        // They get no regular-expression validator.
                         if (bulkField.surfaceDateTypeId == (int)pNums.SurfaceDateType.Year)
                         {
                             fieldHtml.AppendLine("<div class=\"input-group date\" >");
@@ -172,11 +171,17 @@ namespace framework_business
                             // When the display format is year/month/day, the same rules are
                             // reordered. Any other format still gets the day/month/year pattern.
                             if (utils.displayDateFormat() == "yyyy/MM/dd") dateFormatValidation = "^(((20[0-9][0-9])|(19[0-9][0-9]))\\/((((0[1-9])|(1[0-2]))\\/((0[1-9])|(1\\d)|(2[0-8])))|((((0[13578])|(1[02]))\\/31)|(((0[1,3-9])|(1[0-2]))\\/(29|30)))))|(((19|20)(([02468][048])|([13579][26]))\\/02\\/29))$";
-                            // Date fields get no RequiredFieldValidator. An empty value is not
-                            // checked by the regular-expression validator, so a blank date passes.
+                            // An empty value is not checked by the regular-expression validator;
+                            // the required validator below catches a blank required date.
                             fieldHtml.AppendLine("<asp:RegularExpressionValidator ID=\"regbulk_" + bulkField.surfaceFieldName + "\" ValidationGroup=\"" + validationGroup + "\" runat=\"server\" ErrorMessage=\"Invalid: Date\"");
                             fieldHtml.AppendLine(" ControlToValidate=\"bulk_" + bulkField.surfaceFieldName + "\" CssClass=\"alert alert-warning\" Display=\"None\" SetFocusOnError=\"true\"");
                             fieldHtml.AppendLine(" ValidationExpression=\"" + dateFormatValidation + "\"></asp:RegularExpressionValidator>");
+                        }
+                        if (bulkField.required && _surface.isDisableRequired == false)
+                        {
+                            fieldHtml.AppendLine("<asp:RequiredFieldValidator ID=\"reqbulk_" + bulkField.surfaceFieldName + "\"  runat=\"server\" SetFocusOnError=\"true\"");
+                            fieldHtml.AppendLine(" ControlToValidate=\"bulk_" + bulkField.surfaceFieldName + "\" ValidationGroup=\"" + validationGroup + "\" Display=\"None\"");
+                            fieldHtml.AppendLine(" ErrorMessage=\"Missing: " + controlLabel + "\" ></asp:RequiredFieldValidator>");
                         }
                         break;
                     case pNums.FieldType.Picklist:
