@@ -326,6 +326,7 @@ namespace framework_business.tests
                 Holder + "EmailAddress", "nomsa@home.test", Holder + "PostalAddress", "PO Box 12~Durban");
             int surnameOnly = Item(surface, "PatientInformation_PatientDetails_DateofBirth", "1980-01-02", "PatientInformation_PatientDetails_PatientNumber", "1208",
                 "PatientInformation_PatientDetails_Surname", "Mokoena");
+            int noBirthDate = Item(surface, "PatientInformation_PatientDetails_Surname", "Dlamini");
 
             oAccount account = xDebtors.SetAccountItem(item, surface, new oUser { recId = 7 });
             oAccount withoutFirstNames = xDebtors.SetAccountItem(surnameOnly, surface, new oUser { recId = 7 });
@@ -338,6 +339,8 @@ namespace framework_business.tests
             Assert.Equal("DH998877 02 " + scheme + " Discovery Health", account.medAidNumber + " " + account.patientCode + " " + account.medCode + " " + account.medAidName);
             Assert.Equal("Mrs|N|Nomsa|Khumalo|nomsa@home.test|PO Box 12~Durban", string.Join("|", account.title, account.initials, account.name, account.surname, account.email, account.postalAddress));
             Assert.Equal("|Mokoena", withoutFirstNames.patientInitials + "|" + withoutFirstNames.patientSurname);
+            oAccount withoutBirthDate = xDebtors.SetAccountItem(noBirthDate, surface, new oUser { recId = 7 });
+            Assert.Equal(DateTime.MinValue + "|0|Dlamini", withoutBirthDate.birthDate + "|" + withoutBirthDate.patientNumber + "|" + withoutBirthDate.patientSurname);
         }
 
         [Fact]

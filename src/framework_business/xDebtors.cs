@@ -1037,13 +1037,13 @@ namespace framework_business
                         objAccountLine.idNumber = (r.Table.Columns.Contains("PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_IDPassportNumber")) ? r["PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_IDPassportNumber"].ToString() : string.Empty;
                         objAccountLine.gender = (r.Table.Columns.Contains("PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_Gender")) ? r["PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_Gender"].ToString() : string.Empty;
                         objAccountLine.postalAddress = (r.Table.Columns.Contains("PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_PostalAddress")) ? r["PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_PostalAddress"].ToString() : string.Empty;
-                        // DateTime.Parse throws on an empty or invalid date, which aborts the
-                        // whole mapping.
-                        DateTime dteBirth = (r.Table.Columns.Contains("PatientInformation_PatientDetails_DateofBirth")) ? DateTime.Parse(r["PatientInformation_PatientDetails_DateofBirth"].ToString()) : DateTime.MinValue;
+                        // An empty date of birth is left at DateTime.MinValue; an invalid one
+                        // still throws, which aborts the whole mapping.
+                        DateTime dteBirth = (r.Table.Columns.Contains("PatientInformation_PatientDetails_DateofBirth") && r["PatientInformation_PatientDetails_DateofBirth"].ToString() != "") ? DateTime.Parse(r["PatientInformation_PatientDetails_DateofBirth"].ToString()) : DateTime.MinValue;
                         objAccountLine.birthDate = dteBirth;
                         objAccountLine.email = (r.Table.Columns.Contains("PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_EmailAddress")) ? r["PatientInformation_PersonResponsibleforAccountPaymentMainMemberofMedicalAid_EmailAddress"].ToString() : string.Empty;
-                        // int.Parse throws if the patient number is blank or not numeric.
-                        objAccountLine.patientNumber = (r.Table.Columns.Contains("PatientInformation_PatientDetails_PatientNumber")) ? int.Parse(r["PatientInformation_PatientDetails_PatientNumber"].ToString()) : 0;
+                        // A blank patient number gives 0; int.Parse throws if it is not numeric.
+                        objAccountLine.patientNumber = (r.Table.Columns.Contains("PatientInformation_PatientDetails_PatientNumber") && r["PatientInformation_PatientDetails_PatientNumber"].ToString() != "") ? int.Parse(r["PatientInformation_PatientDetails_PatientNumber"].ToString()) : 0;
                         objAccountLine.patientTitle = (r.Table.Columns.Contains("PatientInformation_PatientDetails_Title")) ? r["PatientInformation_PatientDetails_Title"].ToString().ToUpper() : string.Empty;
                         if (objAccountLine.patientTitle.Length > 1) objAccountLine.patientTitle = objAccountLine.patientTitle.Substring(0, 1).ToUpper() + objAccountLine.patientTitle.Substring(1).ToLower();
                         objAccountLine.patientName = (r.Table.Columns.Contains("PatientInformation_PatientDetails_FirstNames")) ? r["PatientInformation_PatientDetails_FirstNames"].ToString() : string.Empty;
@@ -1086,10 +1086,10 @@ namespace framework_business
                         objAccountLine.initials = (objAccountLine.name.Length < 1) ? string.Empty : objAccountLine.name.Substring(0, 1).ToUpper();
                         objAccountLine.idNumber = (r.Table.Columns.Contains("PatientInformation_PersonResponsibleforAccountPayment_IDPassportNumber")) ? r["PatientInformation_PersonResponsibleforAccountPayment_IDPassportNumber"].ToString() : string.Empty;
                         objAccountLine.postalAddress = (r.Table.Columns.Contains("PatientInformation_PersonResponsibleforAccountPayment_PostalAddress")) ? r["PatientInformation_PersonResponsibleforAccountPayment_PostalAddress"].ToString() : string.Empty;
-                        DateTime dteBirth = (r.Table.Columns.Contains("PatientInformation_PatientDetails_DateofBirth")) ? DateTime.Parse(r["PatientInformation_PatientDetails_DateofBirth"].ToString()) : DateTime.MinValue;
+                        DateTime dteBirth = (r.Table.Columns.Contains("PatientInformation_PatientDetails_DateofBirth") && r["PatientInformation_PatientDetails_DateofBirth"].ToString() != "") ? DateTime.Parse(r["PatientInformation_PatientDetails_DateofBirth"].ToString()) : DateTime.MinValue;
                         objAccountLine.birthDate = dteBirth;
                         objAccountLine.email = (r.Table.Columns.Contains("PatientInformation_PersonResponsibleforAccountPayment_EmailAddress")) ? r["PatientInformation_PersonResponsibleforAccountPayment_EmailAddress"].ToString() : string.Empty;
-                        objAccountLine.patientNumber = (r.Table.Columns.Contains("PatientInformation_PatientDetails_PatientNumber")) ? int.Parse(r["PatientInformation_PatientDetails_PatientNumber"].ToString()) : 0;
+                        objAccountLine.patientNumber = (r.Table.Columns.Contains("PatientInformation_PatientDetails_PatientNumber") && r["PatientInformation_PatientDetails_PatientNumber"].ToString() != "") ? int.Parse(r["PatientInformation_PatientDetails_PatientNumber"].ToString()) : 0;
                         objAccountLine.patientTitle = (r.Table.Columns.Contains("PatientInformation_PatientDetails_Title")) ? r["PatientInformation_PatientDetails_Title"].ToString().ToUpper() : string.Empty;
                         if (objAccountLine.patientTitle.Length > 1) objAccountLine.patientTitle = objAccountLine.patientTitle.Substring(0, 1).ToUpper() + objAccountLine.patientTitle.Substring(1).ToLower();
                         objAccountLine.patientName = (r.Table.Columns.Contains("PatientInformation_PatientDetails_FirstNames")) ? r["PatientInformation_PatientDetails_FirstNames"].ToString() : string.Empty;
