@@ -59,6 +59,7 @@ namespace framework_business.tests
             int no = xData.GetInvoiceNoSales("TI");
             Sale(customer, "TI", 230, day, invoiceNo: no, qty: 2, unitFee: 115, code: "W1", description: "Widget");
             Sale(customer, "TI", 57.50m, day, invoiceNo: no, sequence: 2, unitFee: 57.50m, code: "S1", description: "Service");
+            Sale(customer, "TI", 0, day, invoiceNo: no, sequence: 3, description: "Delivery included");
 
             string text = Create(customer, pNums.DocumentType.Invoice, no);
 
@@ -67,6 +68,7 @@ namespace framework_business.tests
             Assert.Contains("Acme Traders", text);
             Assert.Contains("2.0000 100.00 200.00", text);
             Assert.Contains("1.0000 50.00 50.00", text);
+            Assert.Contains("Delivery included", text);
             Assert.Contains("Nett Amount 250.00 VAT @ 15.0000% 37.50 Total Amount ZAR 287.50", text);
             Assert.Contains("Due Date: " + day.AddDays(30).ToShortDateString(), text);
         }

@@ -835,10 +835,10 @@ namespace framework_business
                             code += salesItem.description;
                         }
                         accountLines.AppendLine("<td>" + code);
-                        // The built code text is removed from the stored description, and whatever
-                        // remains is shown smaller underneath. A single leading "-" is dropped
-                        // first.
-                        string extraInfo = sales.itemDescription.Replace(code, string.Empty).Trim();
+                        // The built code text, when there is one, is removed from the stored
+                        // description, and whatever remains is shown smaller underneath. A single
+                        // leading "-" is dropped first.
+                        string extraInfo = (code == string.Empty ? sales.itemDescription : sales.itemDescription.Replace(code, string.Empty)).Trim();
                         if (extraInfo != string.Empty)
                         {
                             extraInfo = extraInfo.StartsWith("-") ? extraInfo.Substring(1) : extraInfo;
