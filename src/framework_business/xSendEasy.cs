@@ -28,8 +28,9 @@ namespace framework_business
             finally
             {
                 // Close runs in finally so the client is closed whether the call succeeded or
-                // failed.
-                oClient.Close();
+                // failed. A faulted client cannot be closed, so it is aborted instead.
+                if (oClient.State == System.ServiceModel.CommunicationState.Faulted) oClient.Abort();
+                else oClient.Close();
             }
 
             return returnValue;
@@ -55,7 +56,8 @@ namespace framework_business
             }
             finally
             {
-                oClient.Close();
+                if (oClient.State == System.ServiceModel.CommunicationState.Faulted) oClient.Abort();
+                else oClient.Close();
             }
 
             return returnValue;
@@ -78,7 +80,8 @@ namespace framework_business
             }
             finally
             {
-                oClient.Close();
+                if (oClient.State == System.ServiceModel.CommunicationState.Faulted) oClient.Abort();
+                else oClient.Close();
             }
 
             return returnValue;
@@ -102,7 +105,8 @@ namespace framework_business
             }
             finally
             {
-                oClient.Close();
+                if (oClient.State == System.ServiceModel.CommunicationState.Faulted) oClient.Abort();
+                else oClient.Close();
             }
 
             return returnValue;
